@@ -1,0 +1,14 @@
+using System.Runtime.Serialization;
+
+namespace AdmPwd.PDS
+{
+    /// <summary>
+    /// The group is given as a SID string.
+    /// </summary>
+    [DataContract]
+    public class AddMandatoryGroupRequest
+    {
+        [DataMember]
+        public string MandatoryGroupSid { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+using System.Runtime.Serialization;
+using AdmPwd.PDS;
+
+namespace AdmPwd.PDS
+{
+    [DataContract]
+    public class RemoveSupportedForestResponse : ServiceResponse
+    {
+    }
+}
