@@ -21,116 +21,120 @@ namespace AdmPwd.PDSUtils.PdsManagementProxy {
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.ServiceModel.ServiceContractAttribute(Namespace="http://schemas.vendor.example/services/AdmPwdPDS", ConfigurationName="PdsManagementProxy.IPdsManagement")]
+    [System.ServiceModel.ServiceContractAttribute(Namespace="http://schemas.lanvetec.com/services/AdmPwdPDS", ConfigurationName="PdsManagementProxy.IPdsManagement")]
     internal interface IPdsManagement {
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/AddSupportedForest", ReplyAction="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/AddSupportedForestResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/AddSupportedForestServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/AddSupportedForest", ReplyAction="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/AddSupportedForestResponse")]
+        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/AddSupportedForestServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
         AdmPwd.PDSUtils.PdsManagementProxy.AddSupportedForestResponse AddSupportedForest(AdmPwd.PDSUtils.PdsManagementProxy.AddSupportedForestRequest rq);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/RemoveSupportedForest", ReplyAction="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/RemoveSupportedForestResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/RemoveSupportedForestServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/RemoveSupportedForest", ReplyAction="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/RemoveSupportedForestResponse")]
+        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/RemoveSupportedForestServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
         AdmPwd.PDSUtils.PdsManagementProxy.RemoveSupportedForestResponse RemoveSupportedForest(AdmPwd.PDSUtils.PdsManagementProxy.RemoveSupportedForestRequest rq);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/GetSupportedForest", ReplyAction="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/GetSupportedForestResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/GetSupportedForestServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/GetSupportedForest", ReplyAction="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/GetSupportedForestResponse")]
+        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/GetSupportedForestServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
         AdmPwd.PDSUtils.PdsManagementProxy.GetSupportedForestResponse GetSupportedForest(AdmPwd.PDSUtils.PdsManagementProxy.GetSupportedForestRequest rq);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/SetSupportedForest", ReplyAction="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/SetSupportedForestResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/SetSupportedForestServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/SetSupportedForest", ReplyAction="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/SetSupportedForestResponse")]
+        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/SetSupportedForestServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
         AdmPwd.PDSUtils.PdsManagementProxy.SetSupportedForestResponse SetSupportedForest(AdmPwd.PDSUtils.PdsManagementProxy.SetSupportedForestRequest rq);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/AddSidMapping", ReplyAction="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/AddSidMappingResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/AddSidMappingServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/AddSidMapping", ReplyAction="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/AddSidMappingResponse")]
+        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/AddSidMappingServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
         AdmPwd.PDSUtils.PdsManagementProxy.AddSidMappingResponse AddSidMapping(AdmPwd.PDSUtils.PdsManagementProxy.AddSidMappingRequest rq);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/GetSidMapping", ReplyAction="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/GetSidMappingResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/GetSidMappingServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/GetSidMapping", ReplyAction="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/GetSidMappingResponse")]
+        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/GetSidMappingServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
         AdmPwd.PDSUtils.PdsManagementProxy.GetSidMappingResponse GetSidMapping(AdmPwd.PDSUtils.PdsManagementProxy.GetSidMappingRequest rq);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/SetSidMapping", ReplyAction="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/SetSidMappingResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/SetSidMappingServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/SetSidMapping", ReplyAction="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/SetSidMappingResponse")]
+        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/SetSidMappingServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
         AdmPwd.PDSUtils.PdsManagementProxy.SetSidMappingResponse SetSidMapping(AdmPwd.PDSUtils.PdsManagementProxy.SetSidMappingRequest rq);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/RemoveSidMapping", ReplyAction="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/RemoveSidMappingResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/RemoveSidMappingServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/RemoveSidMapping", ReplyAction="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/RemoveSidMappingResponse")]
+        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/RemoveSidMappingServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
         AdmPwd.PDSUtils.PdsManagementProxy.RemoveSidMappingResponse RemoveSidMapping(AdmPwd.PDSUtils.PdsManagementProxy.RemoveSidMappingRequest rq);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/AddMandatoryGroup", ReplyAction="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/AddMandatoryGroupResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/AddMandatoryGroupServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/AddMandatoryGroup", ReplyAction="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/AddMandatoryGroupResponse")]
+        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/AddMandatoryGroupServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
         AdmPwd.PDSUtils.PdsManagementProxy.AddMandatoryGroupResponse AddMandatoryGroup(AdmPwd.PDSUtils.PdsManagementProxy.AddMandatoryGroupRequest rq);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/GetMandatoryGroup", ReplyAction="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/GetMandatoryGroupResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/GetMandatoryGroupServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/GetMandatoryGroup", ReplyAction="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/GetMandatoryGroupResponse")]
+        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/GetMandatoryGroupServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
         AdmPwd.PDSUtils.PdsManagementProxy.GetMandatoryGroupResponse GetMandatoryGroup(AdmPwd.PDSUtils.PdsManagementProxy.GetMandatoryGroupRequest rq);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/RemoveMandatoryGroup", ReplyAction="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/RemoveMandatoryGroupResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/RemoveMandatoryGroupServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/RemoveMandatoryGroup", ReplyAction="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/RemoveMandatoryGroupResponse")]
+        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/RemoveMandatoryGroupServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
         AdmPwd.PDSUtils.PdsManagementProxy.RemoveMandatoryGroupResponse RemoveMandatoryGroup(AdmPwd.PDSUtils.PdsManagementProxy.RemoveMandatoryGroupRequest rq);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/AddManagedAccountContainer", ReplyAction="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/AddManagedAccountContainerResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/AddManagedAccountContainerServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/AddManagedAccountContainer", ReplyAction="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/AddManagedAccountContainerResponse")]
+        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/AddManagedAccountContainerServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
         AdmPwd.PDSUtils.PdsManagementProxy.AddManagedAccountsContainerResponse AddManagedAccountContainer(AdmPwd.PDSUtils.PdsManagementProxy.AddManagedAccountsContainerRequest rq);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/GetManagedAccountContainer", ReplyAction="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/GetManagedAccountContainerResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/GetManagedAccountContainerServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/GetManagedAccountContainer", ReplyAction="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/GetManagedAccountContainerResponse")]
+        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/GetManagedAccountContainerServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
         AdmPwd.PDSUtils.PdsManagementProxy.GetManagedAccountsContainerResponse GetManagedAccountContainer(AdmPwd.PDSUtils.PdsManagementProxy.GetManagedAccountsContainerRequest rq);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/SetManagedAccountContainer", ReplyAction="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/SetManagedAccountContainerResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/SetManagedAccountContainerServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/SetManagedAccountContainer", ReplyAction="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/SetManagedAccountContainerResponse")]
+        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/SetManagedAccountContainerServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
         AdmPwd.PDSUtils.PdsManagementProxy.SetManagedAccountsContainerResponse SetManagedAccountContainer(AdmPwd.PDSUtils.PdsManagementProxy.SetManagedAccountsContainerRequest rq);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/RemoveManagedAccountContainer", ReplyAction="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/RemoveManagedAccountContainerResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/RemoveManagedAccountContainerServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/RemoveManagedAccountContainer", ReplyAction="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/RemoveManagedAccountContainerResponse")]
+        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/RemoveManagedAccountContainerServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
         AdmPwd.PDSUtils.PdsManagementProxy.RemoveManagedAccountsContainerResponse RemoveManagedAccountContainer(AdmPwd.PDSUtils.PdsManagementProxy.RemoveManagedAccountsContainerRequest rq);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/GetLicenseInfo", ReplyAction="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/GetLicenseInfoResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/GetLicenseInfoServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/GetLicenseInfo", ReplyAction="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/GetLicenseInfoResponse")]
+        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/GetLicenseInfoServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
         AdmPwd.PDSUtils.PdsManagementProxy.GetLicenseResponse GetLicenseInfo();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/UpdateLicenseFile", ReplyAction="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/UpdateLicenseFileResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/UpdateLicenseFileServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/UpdateLicenseFile", ReplyAction="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/UpdateLicenseFileResponse")]
+        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/UpdateLicenseFileServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
         AdmPwd.PDSUtils.PdsManagementProxy.UpdateLicenseFileResponse UpdateLicenseFile(AdmPwd.PDSUtils.PdsManagementProxy.UpdateLicenseFileRequest rq);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/GetAutodiscoverDomain", ReplyAction="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/GetAutodiscoverDomainResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/GetAutodiscoverDomainServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/GetAutodiscoverDomain", ReplyAction="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/GetAutodiscoverDomainResponse")]
+        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/GetAutodiscoverDomainServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
         AdmPwd.PDSUtils.PdsManagementProxy.GetAutodiscoverDomainResponse GetAutodiscoverDomain();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/AddAutodiscoverDomain", ReplyAction="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/AddAutodiscoverDomainResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/AddAutodiscoverDomainServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/AddAutodiscoverDomain", ReplyAction="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/AddAutodiscoverDomainResponse")]
+        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/AddAutodiscoverDomainServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
         AdmPwd.PDSUtils.PdsManagementProxy.AddAutodiscoverDomainResponse AddAutodiscoverDomain(AdmPwd.PDSUtils.PdsManagementProxy.AddAutodiscoverDomainRequest rq);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/RemoveAutodiscoverDomain", ReplyAction="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/RemoveAutodiscoverDomainResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/RemoveAutodiscoverDomainServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/RemoveAutodiscoverDomain", ReplyAction="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/RemoveAutodiscoverDomainResponse")]
+        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/RemoveAutodiscoverDomainServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
         AdmPwd.PDSUtils.PdsManagementProxy.RemoveAutodiscoverDomainResponse RemoveAutodiscoverDomain(AdmPwd.PDSUtils.PdsManagementProxy.RemoveAutodiscoverDomainRequest rq);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/GetDnsParameters", ReplyAction="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/GetDnsParametersResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/GetDnsParametersServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/GetDnsParameters", ReplyAction="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/GetDnsParametersResponse")]
+        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/GetDnsParametersServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
         AdmPwd.PDSUtils.PdsManagementProxy.GetDnsParametersResponse GetDnsParameters();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/UpdateDnsParameters", ReplyAction="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/UpdateDnsParametersResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/UpdateDnsParametersServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/UpdateDnsParameters", ReplyAction="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/UpdateDnsParametersResponse")]
+        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/UpdateDnsParametersServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
         AdmPwd.PDSUtils.PdsManagementProxy.UpdateDnsParametersResponse UpdateDnsParameters(AdmPwd.PDSUtils.PdsManagementProxy.UpdateDnsParametersRequest rq);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/TransferPdsAdminRole", ReplyAction="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/TransferPdsAdminRoleResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/TransferPdsAdminRoleServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/TransferPdsAdminRole", ReplyAction="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/TransferPdsAdminRoleResponse")]
+        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/TransferPdsAdminRoleServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
         AdmPwd.PDSUtils.PdsManagementProxy.TransferPdsAdminRoleResponse TransferPdsAdminRole(AdmPwd.PDSUtils.PdsManagementProxy.TransferPdsAdminRoleRequest rq);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/GetAccessControlParameters", ReplyAction="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/GetAccessControlParametersResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/GetAccessControlParametersServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/GetAccessControlParameters", ReplyAction="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/GetAccessControlParametersResponse")]
+        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/GetAccessControlParametersServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
         AdmPwd.PDSUtils.PdsManagementProxy.GetAccessControlParametersResponse GetAccessControlParameters();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/UpdateAccessControlParameters", ReplyAction="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/UpdateAccessControlParametersResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/UpdateAccessControlParametersServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/UpdateAccessControlParameters", ReplyAction="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/UpdateAccessControlParametersResponse")]
+        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/UpdateAccessControlParametersServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
         AdmPwd.PDSUtils.PdsManagementProxy.UpdateAccessControlParametersResponse UpdateAccessControlParameters(AdmPwd.PDSUtils.PdsManagementProxy.UpdateAccessControlParametersRequest rq);
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/GetManagedAccountsParameters", ReplyAction="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/GetManagedAccountsParametersResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/GetManagedAccountsParametersServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/GetManagedAccountsParameters", ReplyAction="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/GetManagedAccountsParametersResponse")]
+        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/GetManagedAccountsParametersServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
         AdmPwd.PDSUtils.PdsManagementProxy.GetManagedAccountsParametersResponse GetManagedAccountsParameters();
         
-        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/UpdateManagedAccountsParameters", ReplyAction="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/UpdateManagedAccountsParametersResponse")]
-        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.vendor.example/services/AdmPwdPDS/IPdsManagement/UpdateManagedAccountsParametersServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
+        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/UpdateManagedAccountsParameters", ReplyAction="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/UpdateManagedAccountsParametersResponse")]
+        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/UpdateManagedAccountsParametersServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
         AdmPwd.PDSUtils.PdsManagementProxy.UpdateManagedAccountsParametersResponse UpdateManagedAccountsParameters(AdmPwd.PDSUtils.PdsManagementProxy.UpdateManagedAccountsParametersRequest rq);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/GetPdsAdminsRoleName", ReplyAction="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/GetPdsAdminsRoleNameResponse")]
+        [System.ServiceModel.FaultContractAttribute(typeof(AdmPwd.PDSUtils.PdsManagementProxy.ServiceFault), Action="http://schemas.lanvetec.com/services/AdmPwdPDS/IPdsManagement/GetPdsAdminsRoleNameServiceFaultFault", Name="ServiceFault", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
+        AdmPwd.PDSUtils.PdsManagementProxy.GetPdsRoleNameResponse GetPdsAdminsRoleName();
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -261,6 +265,10 @@ namespace AdmPwd.PDSUtils.PdsManagementProxy {
         
         public AdmPwd.PDSUtils.PdsManagementProxy.UpdateManagedAccountsParametersResponse UpdateManagedAccountsParameters(AdmPwd.PDSUtils.PdsManagementProxy.UpdateManagedAccountsParametersRequest rq) {
             return base.Channel.UpdateManagedAccountsParameters(rq);
+        }
+        
+        public AdmPwd.PDSUtils.PdsManagementProxy.GetPdsRoleNameResponse GetPdsAdminsRoleName() {
+            return base.Channel.GetPdsAdminsRoleName();
         }
     }
     

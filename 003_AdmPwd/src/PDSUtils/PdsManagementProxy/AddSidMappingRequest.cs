@@ -1,0 +1,82 @@
+namespace AdmPwd.PDSUtils.PdsManagementProxy {
+    using System.Runtime.Serialization;
+    using System;
+    
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="AddSidMappingRequest", Namespace="http://schemas.datacontract.org/2004/07/AdmPwd.PDS")]
+    [System.SerializableAttribute()]
+    internal class AddSidMappingRequest : object, System.Runtime.Serialization.IExtensibleDataObject, System.ComponentModel.INotifyPropertyChanged {
+        
+        [System.NonSerializedAttribute()]
+        private System.Runtime.Serialization.ExtensionDataObject extensionDataField;
+        
+        [System.Runtime.Serialization.OptionalFieldAttribute()]
+        private string PrimarySidField;
+        
+        [System.Runtime.Serialization.OptionalFieldAttribute()]
+        private string MappedSidField;
+        
+        [System.Runtime.Serialization.OptionalFieldAttribute()]
+        private string DescriptionField;
+        
+        [global::System.ComponentModel.BrowsableAttribute(false)]
+        public System.Runtime.Serialization.ExtensionDataObject ExtensionData {
+            get {
+                return this.extensionDataField;
+            }
+            set {
+                this.extensionDataField = value;
+            }
+        }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        internal string PrimarySid {
+            get {
+                return this.PrimarySidField;
+            }
+            set {
+                if ((object.ReferenceEquals(this.PrimarySidField, value) != true)) {
+                    this.PrimarySidField = value;
+                    this.RaisePropertyChanged("PrimarySid");
+                }
+            }
+        }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        internal string MappedSid {
+            get {
+                return this.MappedSidField;
+            }
+            set {
+                if ((object.ReferenceEquals(this.MappedSidField, value) != true)) {
+                    this.MappedSidField = value;
+                    this.RaisePropertyChanged("MappedSid");
+                }
+            }
+        }
+        
+        [System.Runtime.Serialization.DataMemberAttribute()]
+        internal string Description {
+            get {
+                return this.DescriptionField;
+            }
+            set {
+                if ((object.ReferenceEquals(this.DescriptionField, value) != true)) {
+                    this.DescriptionField = value;
+                    this.RaisePropertyChanged("Description");
+                }
+            }
+        }
+        
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+        
+        protected void RaisePropertyChanged(string propertyName) {
+            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
+            if ((propertyChanged != null)) {
+                propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+            }
+        }
+    }
+}
