@@ -847,7 +847,7 @@ namespace AdmPwd.PDSUtils
             {
 
                 // Don't need to pass a request object
-                PDSAdminResponse response = p.IsPDSAdmin();
+                IsPDSAdminResponse response = p.IsPDSAdmin();
 
                 return response.IsPDSAdmin;
             }
@@ -879,7 +879,7 @@ namespace AdmPwd.PDSUtils
             {
 
                 // Don't need to pass a request object
-                KeyAdminsRoleResponse response = p.GetKeyAdminsRoleName();
+                GetKeyAdminsRoleNameResponse response = p.GetKeyAdminsRoleName();
 
                 return new Role(response.KeyAdminRoleName);
             }
