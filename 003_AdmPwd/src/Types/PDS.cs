@@ -187,6 +187,17 @@ namespace AdmPwd.Types
 		/// Null when no key id is given for the forest.
 		/// </summary>
 		public UInt32? KeyId { get; set; }
+		public bool OverrideForestName { get; set; }
+
+		public SupportedForest() { }
+
+		public SupportedForest(string forestName, NetworkCredential user, UInt32? keyId, bool overrideForestName)
+		{
+			ForestName = forestName;
+			User = user;
+			KeyId = keyId;
+			OverrideForestName = overrideForestName;
+		}
 	}
 
 	public class ManagedAccountsContainer
@@ -198,6 +209,18 @@ namespace AdmPwd.Types
 		public uint PasswordHistoryLength { get; set; }
 		public uint PasswordLength { get; set; }
 		public UInt32? KeyId { get; set; }
+
+		public ManagedAccountsContainer() { }
+
+		public ManagedAccountsContainer(string dn, uint passwordAge, uint passwordLength, PasswordComplexity complexity, uint passwordHistoryLength, UInt32? keyId)
+		{
+			DN = dn;
+			PasswordAge = passwordAge;
+			PasswordLength = passwordLength;
+			Complexity = complexity;
+			PasswordHistoryLength = passwordHistoryLength;
+			KeyId = keyId;
+		}
 	}
 
 	public class SidMapping
@@ -205,6 +228,15 @@ namespace AdmPwd.Types
 		public SecurityIdentifier PrimarySid { get; set; }
 		public SecurityIdentifier MappedSid { get; set; }
 		public string Description { get; set; }
+
+		public SidMapping() { }
+
+		public SidMapping(SecurityIdentifier primarySid, SecurityIdentifier mappedSid, string description)
+		{
+			PrimarySid = primarySid;
+			MappedSid = mappedSid;
+			Description = description;
+		}
 	}
 
 	public class ManagedAccountsParameters

@@ -351,7 +351,7 @@ namespace AdmPwd.PS.Cmdlets
 
         [Parameter(Mandatory = false,
             ValueFromPipeline = false)]
-        public AdmPwd.Types.PasswordComplexity PasswordComplexity = AdmPwd.Types.PasswordComplexity.LargeLettersDigitsSpecial;
+        public AdmPwd.Types.PasswordComplexity PasswordComplexity = AdmPwd.Types.PasswordComplexity.LargeSmallNumSpec;
 
         [Parameter(Mandatory = false,
             ValueFromPipeline = false)]
@@ -422,7 +422,7 @@ namespace AdmPwd.PS.Cmdlets
 
         [Parameter(Mandatory = false,
             ValueFromPipeline = false)]
-        public AdmPwd.Types.PasswordComplexity PasswordComplexity = AdmPwd.Types.PasswordComplexity.LargeLettersDigitsSpecial;
+        public AdmPwd.Types.PasswordComplexity PasswordComplexity = AdmPwd.Types.PasswordComplexity.LargeSmallNumSpec;
 
         [Parameter(Mandatory = false,
             ValueFromPipeline = false)]
@@ -536,7 +536,7 @@ namespace AdmPwd.PS.Cmdlets
             {
                 // The identity type is always Computer here, whatever kind of account UserName
                 // names.
-                PdsWrapper.ResetPassword(ForestDnsName, UserName, AdmPwd.Types.IdentityType.Computer, (DateTime)ResetAfter);
+                PdsWrapper.ResetPassword(ForestDnsName, UserName, AdmPwd.Types.IdentityType.LocalComputerAdmin, (DateTime)ResetAfter);
             }
         }
 
