@@ -463,7 +463,7 @@ namespace AdmPwd.PDSUtils
         /// <summary>
         /// As with DNS settings, a null flag is forwarded rather than replaced with a default.
         /// </summary>
-        public static void UpdateAccessControlParameters(PdsEndpoint Pds, bool? HonorAllExtendedRightsPermission, bool? HonorFullControlPermission, bool? HonorLocalGroupsFromRemoteComputerDomain)
+        public static void UpdateAccessControlParameters(PdsEndpoint Pds, bool? HonorAllExtendedRightsPermission, bool? HonorFullControlPermission, bool? HonorLocalGroupsFromRemoteComputerDomain, SecurityIdentifier[] MandatoryGroups)
         {
             using (PdsManagementClient management = ServiceConnection.Instance.GetManagementClient(Pds))
             {
@@ -473,7 +473,8 @@ namespace AdmPwd.PDSUtils
                     {
                         HonorAllExtendedRightsPermission = HonorAllExtendedRightsPermission,
                         HonorFullControlPermission = HonorFullControlPermission,
-                        HonorLocalGroupsFromRemoteComputerDomain = HonorLocalGroupsFromRemoteComputerDomain
+                        HonorLocalGroupsFromRemoteComputerDomain = HonorLocalGroupsFromRemoteComputerDomain,
+                        MandatoryGroups = MandatoryGroups?.Select(x => x.Value).ToArray()
                     };
 
                     management.UpdateAccessControlParameters(updateRequest);
@@ -530,6 +531,14 @@ namespace AdmPwd.PDSUtils
                 {
                     throw;
                 }
+            }
+        }
+
+        public static Role GetPdsAdminRoleName(PdsEndpoint Pds)
+        {
+            using (PdsManagementClient management = ServiceConnection.Instance.GetManagementClient(Pds))
+            {
+                return new Role(management.GetPdsAdminsRoleName().PdsAdminRoleName);
             }
         }
 

@@ -527,7 +527,7 @@ namespace AdmPwd.PS.Cmdlets
         {
             // The credential is written before any reset is requested, so a failed reset still
             // leaves the caller with the current password.
-            var pwd = PdsWrapper.GetPassword(ForestDnsName, UserName);
+            var pwd = PdsWrapper.GetPassword(ForestDnsName, UserName, AdmPwd.Types.IdentityType.ManagedDomainAccount, false, false);
 
             // A null account name becomes an empty string because PSCredential needs a user name.
             WriteObject(new System.Management.Automation.PSCredential(pwd.Name ?? String.Empty, PasswordToSecureString(pwd.Password)));
