@@ -4,6 +4,13 @@ using System.ServiceModel.Channels;
 
 namespace AdmPwd.PDS
 {
+  [ServiceContract(Namespace = "http://schemas.lanvetec.com/services/AdmPwdPDS")]
+  internal interface IClientReportingService
+  {
+    [OperationContract]
+    void ReceiveClientReport(ClientReport rq);
+  }
+
   internal class ClientReportingService : IClientReportingService
   {
     public void ReceiveClientReport(ClientReport rq)

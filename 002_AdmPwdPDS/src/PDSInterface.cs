@@ -367,6 +367,19 @@ namespace AdmPwd.PDS
   }
 
   [DataContract]
+  public enum OperationSeverity
+  {
+    [EnumMember]
+    Success,
+
+    [EnumMember]
+    Warning,
+
+    [EnumMember]
+    Error
+  }
+
+  [DataContract]
   public class ClientReport
   {
     //All DataMember fields MUST define mutually exclusive Order attributes to keep backward- and forward-compatibility between different interface version
