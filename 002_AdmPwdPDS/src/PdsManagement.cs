@@ -491,7 +491,7 @@ namespace AdmPwd.PDS
                 fault.Issue = "Cannot add mandatory group";
                 fault.Details = ex.Message;
                 
-                Logging.EVENTLOG_PUBLISHER.EventWrite_EVENT_ERR_REMOVE_SIDMAPPING(rq.MandatoryGroupSid, caller.Name, ex.Message);
+                Logging.EVENTLOG_PUBLISHER.EventWrite_EVENT_ERR_ADD_MANDATORYGROUP(rq.MandatoryGroupSid, caller.Name, ex.Message);
 
                 throw new FaultException<ServiceFault>(
                      fault,
@@ -1293,7 +1293,7 @@ namespace AdmPwd.PDS
                 throw new FaultException<ServiceFault>
                     (new ServiceFault()
                     {
-                        IssueCode = IssueType.PdsAdminRoleNotFound,
+                        IssueCode = IssueType.KeyAdminRoleNotFound,
                         Issue = "Cannot get PDS admins role name",
                         Details = ex.Message
                     },

@@ -467,6 +467,347 @@ namespace AdmPwd.PDS.Logging
         }
 
         /// <summary>
+        /// The management API's events. Each success event in task 2 has its failure event 100 ids
+        /// higher, as EVENT_SET_SUPPFOREST (0x3ef) and EVENT_ERR_SET_SUPPFOREST (0x453) do; the
+        /// second EVENT_ERR_SET_SUPPFOREST form also names the caller.
+        /// </summary>
+        public static bool EventWrite_EVENT_ADD_SUPPFOREST(string Forest, string User)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_SupportedForest(ref EVENT_ADD_SUPPFOREST, Forest, User);
+        }
+
+        public static bool EventWrite_EVENT_ERR_ADD_SUPPFOREST(string Forest, string User, string Error)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_3(ref EVENT_ERR_ADD_SUPPFOREST, Forest, User, Error);
+        }
+
+        public static bool EventWrite_EVENT_GET_SUPPFORESTS(string User)
+        {
+            return m_provider.WriteEvent(ref EVENT_GET_SUPPFORESTS, User);
+        }
+
+        public static bool EventWrite_EVENT_ERR_GET_SUPPFORESTS(string User, string Error)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_2(ref EVENT_ERR_GET_SUPPFORESTS, User, Error);
+        }
+
+        public static bool EventWrite_EVENT_REMOVE_SUPPFOREST(string Forest, string User)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_SupportedForest(ref EVENT_REMOVE_SUPPFOREST, Forest, User);
+        }
+
+        public static bool EventWrite_EVENT_ERR_REMOVE_SUPPFOREST(string Forest, string User, string Error)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_3(ref EVENT_ERR_REMOVE_SUPPFOREST, Forest, User, Error);
+        }
+
+        public static bool EventWrite_EVENT_ERR_SET_SUPPFOREST(string Forest, string User, string Error)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_3(ref EVENT_ERR_SET_SUPPFOREST, Forest, User, Error);
+        }
+
+        public static bool EventWrite_EVENT_ADD_SIDMAPPING(string PrimarySid, string MappedSid, string User)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_3(ref EVENT_ADD_SIDMAPPING, PrimarySid, MappedSid, User);
+        }
+
+        public static bool EventWrite_EVENT_ERR_ADD_SIDMAPPING(string PrimarySid, string MappedSid, string User, string Error)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_4(ref EVENT_ERR_ADD_SIDMAPPING, PrimarySid, MappedSid, User, Error);
+        }
+
+        public static bool EventWrite_EVENT_GET_SIDMAPPING(string User)
+        {
+            return m_provider.WriteEvent(ref EVENT_GET_SIDMAPPING, User);
+        }
+
+        public static bool EventWrite_EVENT_ERR_GET_SIDMAPPING(string User, string Error)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_2(ref EVENT_ERR_GET_SIDMAPPING, User, Error);
+        }
+
+        public static bool EventWrite_EVENT_SET_SIDMAPPING(string PrimarySid, string MappedSid, string User)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_3(ref EVENT_SET_SIDMAPPING, PrimarySid, MappedSid, User);
+        }
+
+        public static bool EventWrite_EVENT_ERR_SET_SIDMAPPING(string PrimarySid, string MappedSid, string User, string Error)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_4(ref EVENT_ERR_SET_SIDMAPPING, PrimarySid, MappedSid, User, Error);
+        }
+
+        public static bool EventWrite_EVENT_REMOVE_SIDMAPPING(string PrimarySid, string User)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_2(ref EVENT_REMOVE_SIDMAPPING, PrimarySid, User);
+        }
+
+        public static bool EventWrite_EVENT_ERR_REMOVE_SIDMAPPING(string PrimarySid, string User, string Error)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_3(ref EVENT_ERR_REMOVE_SIDMAPPING, PrimarySid, User, Error);
+        }
+
+        public static bool EventWrite_EVENT_ADD_MANDATORYGROUP(string GroupSid, string User)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_2(ref EVENT_ADD_MANDATORYGROUP, GroupSid, User);
+        }
+
+        public static bool EventWrite_EVENT_ERR_ADD_MANDATORYGROUP(string GroupSid, string User, string Error)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_3(ref EVENT_ERR_ADD_MANDATORYGROUP, GroupSid, User, Error);
+        }
+
+        public static bool EventWrite_EVENT_REMOVE_MANDATORYGROUP(string GroupSid, string User)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_2(ref EVENT_REMOVE_MANDATORYGROUP, GroupSid, User);
+        }
+
+        public static bool EventWrite_EVENT_ERR_REMOVE_MANDATORYGROUP(string GroupSid, string User, string Error)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_3(ref EVENT_ERR_REMOVE_MANDATORYGROUP, GroupSid, User, Error);
+        }
+
+        public static bool EventWrite_EVENT_ADD_MANAGED_ACCOUNTS_CONTAINER(string Container, string User)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_2(ref EVENT_ADD_MANAGED_ACCOUNTS_CONTAINER, Container, User);
+        }
+
+        public static bool EventWrite_EVENT_ERR_ADD_MANAGED_ACCOUNTS_CONTAINER(string Container, string User, string Error)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_3(ref EVENT_ERR_ADD_MANAGED_ACCOUNTS_CONTAINER, Container, User, Error);
+        }
+
+        public static bool EventWrite_EVENT_SET_MANAGED_ACCOUNTS_CONTAINER(string Container, string User)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_2(ref EVENT_SET_MANAGED_ACCOUNTS_CONTAINER, Container, User);
+        }
+
+        public static bool EventWrite_EVENT_ERR_SET_MANAGED_ACCOUNTS_CONTAINER(string Container, string User, string Error)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_3(ref EVENT_ERR_SET_MANAGED_ACCOUNTS_CONTAINER, Container, User, Error);
+        }
+
+        public static bool EventWrite_EVENT_REMOVE_MANAGED_ACCOUNTS_CONTAINER(string Container, string User)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_2(ref EVENT_REMOVE_MANAGED_ACCOUNTS_CONTAINER, Container, User);
+        }
+
+        public static bool EventWrite_EVENT_ERR_REMOVE_MANAGED_ACCOUNTS_CONTAINER(string Container, string User, string Error)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_3(ref EVENT_ERR_REMOVE_MANAGED_ACCOUNTS_CONTAINER, Container, User, Error);
+        }
+
+        public static bool EventWrite_EVENT_UPDATE_LICENSE_FILE_PATH(string User, string Path)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_2(ref EVENT_UPDATE_LICENSE_FILE_PATH, User, Path);
+        }
+
+        public static bool EventWrite_EVENT_ERR_UPDATE_LICENSE_FILE_PATH(string User, string Path, string Error)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_3(ref EVENT_ERR_UPDATE_LICENSE_FILE_PATH, User, Path, Error);
+        }
+
+        public static bool EventWrite_EVENT_ADD_AUTODISCOVER_DOMAIN(string User, string Domain)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_2(ref EVENT_ADD_AUTODISCOVER_DOMAIN, User, Domain);
+        }
+
+        public static bool EventWrite_EVENT_ERR_ADD_AUTODISCOVER_DOMAIN(string User, string Domain, string Error)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_3(ref EVENT_ERR_ADD_AUTODISCOVER_DOMAIN, User, Domain, Error);
+        }
+
+        public static bool EventWrite_EVENT_REMOVE_AUTODISCOVER_DOMAIN(string User, string Domain)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_2(ref EVENT_REMOVE_AUTODISCOVER_DOMAIN, User, Domain);
+        }
+
+        public static bool EventWrite_EVENT_ERR_REMOVE_AUTODISCOVER_DOMAIN(string User, string Domain, string Error)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_3(ref EVENT_ERR_REMOVE_AUTODISCOVER_DOMAIN, User, Domain, Error);
+        }
+
+        public static bool EventWrite_EVENT_UPDATE_DNS_PARAMS(string User)
+        {
+            return m_provider.WriteEvent(ref EVENT_UPDATE_DNS_PARAMS, User);
+        }
+
+        public static bool EventWrite_EVENT_ERR_UPDATE_DNS_PARAMS(string User, string Error)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_2(ref EVENT_ERR_UPDATE_DNS_PARAMS, User, Error);
+        }
+
+        public static bool EventWrite_EVENT_TRANSFER_PDS_ADMIN_ROLE(string User, string OldRole, string NewRole)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_3(ref EVENT_TRANSFER_PDS_ADMIN_ROLE, User, OldRole, NewRole);
+        }
+
+        public static bool EventWrite_EVENT_ERR_TRANSFER_PDS_ADMIN_ROLE(string User, string Error)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_2(ref EVENT_ERR_TRANSFER_PDS_ADMIN_ROLE, User, Error);
+        }
+
+        public static bool EventWrite_EVENT_UPDATE_ACCESS_CONTROL_PARAMS(string User)
+        {
+            return m_provider.WriteEvent(ref EVENT_UPDATE_ACCESS_CONTROL_PARAMS, User);
+        }
+
+        public static bool EventWrite_EVENT_ERR_UPDATE_ACCESS_CONTROL_PARAMS(string User, string Error)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_2(ref EVENT_ERR_UPDATE_ACCESS_CONTROL_PARAMS, User, Error);
+        }
+
+        public static bool EventWrite_EVENT_UPDATE_MANAGED_ACCOUNT_PARAMS(string User)
+        {
+            return m_provider.WriteEvent(ref EVENT_UPDATE_MANAGED_ACCOUNT_PARAMS, User);
+        }
+
+        public static bool EventWrite_EVENT_ERR_UPDATE_MANAGED_ACCOUNT_PARAMS(string User, string Error)
+        {
+            if (!m_provider.IsEnabled())
+            {
+                return true;
+            }
+            return m_provider.TemplateTemplate_STRING_2(ref EVENT_ERR_UPDATE_MANAGED_ACCOUNT_PARAMS, User, Error);
+        }
+
+        public static bool EventWrite_EVENT_GENERAL_DEBUG(string Message)
+        {
+            return m_provider.WriteEvent(ref EVENT_GENERAL_DEBUG, Message);
+        }
+
+        /// <summary>
         /// The EventDescriptor arguments are, in order: id, version, channel, level, opcode, task
         /// and keywords. Level 2 is Error, 3 is Warning and 4 is Informational. Every descriptor
         /// here uses version 0, channel 0x10, opcode 0 and the keyword mask -9223372036854775808L,
@@ -502,8 +843,8 @@ namespace AdmPwd.PDS.Logging
         private static EventDescriptor EVENT_ERR_SRV_RECORD_UPDATE = new EventDescriptor(0xca, 0, 0x10, 2, 0, 1, -9223372036854775808L);
         private static EventDescriptor EVENT_ERR_SRV_UPDATE_GENERAL = new EventDescriptor(0xd0, 0, 0x10, 2, 0, 1, -9223372036854775808L);
         /// <summary>
-        /// Informational events in task 2 use ids from 0x3e8 (1000) to 0x3ef (1007). Their warning
-        /// counterparts are 0x44c (1100) to 0x453 (1107). For example, get password is 0x3e9 for
+        /// Informational events in task 2 use ids from 0x3e8 (1000) to 0x402 (1026). Their warning
+        /// counterparts are 0x44c (1100) to 0x466 (1126). For example, get password is 0x3e9 for
         /// success and 0x44d for the warning.
         /// </summary>
         private static EventDescriptor EVENT_GEN_KEYPAIR = new EventDescriptor(0x3e8, 0, 0x10, 4, 0, 2, -9223372036854775808L);
@@ -558,5 +899,44 @@ namespace AdmPwd.PDS.Logging
         private static EventDescriptor EVENT_SRV_RECORD_DETAILS = new EventDescriptor(0x68, 0, 0x10, 4, 0, 1, -9223372036854775808L);
         private static EventDescriptor EVENT_SRV_RECORD_REMOVED = new EventDescriptor(0x67, 0, 0x10, 4, 0, 1, -9223372036854775808L);
         private static EventDescriptor EVENT_SRV_RECORD_UPDATED = new EventDescriptor(0x66, 0, 0x10, 4, 0, 1, -9223372036854775808L);
+        private static EventDescriptor EVENT_ADD_SUPPFOREST = new EventDescriptor(0x3f0, 0, 0x10, 4, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_ERR_ADD_SUPPFOREST = new EventDescriptor(0x454, 0, 0x10, 3, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_GET_SUPPFORESTS = new EventDescriptor(0x3f1, 0, 0x10, 4, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_ERR_GET_SUPPFORESTS = new EventDescriptor(0x455, 0, 0x10, 3, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_REMOVE_SUPPFOREST = new EventDescriptor(0x3f2, 0, 0x10, 4, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_ERR_REMOVE_SUPPFOREST = new EventDescriptor(0x456, 0, 0x10, 3, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_ADD_SIDMAPPING = new EventDescriptor(0x3f3, 0, 0x10, 4, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_ERR_ADD_SIDMAPPING = new EventDescriptor(0x457, 0, 0x10, 3, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_GET_SIDMAPPING = new EventDescriptor(0x3f4, 0, 0x10, 4, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_ERR_GET_SIDMAPPING = new EventDescriptor(0x458, 0, 0x10, 3, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_SET_SIDMAPPING = new EventDescriptor(0x3f5, 0, 0x10, 4, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_ERR_SET_SIDMAPPING = new EventDescriptor(0x459, 0, 0x10, 3, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_REMOVE_SIDMAPPING = new EventDescriptor(0x3f6, 0, 0x10, 4, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_ERR_REMOVE_SIDMAPPING = new EventDescriptor(0x45a, 0, 0x10, 3, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_ADD_MANDATORYGROUP = new EventDescriptor(0x3f7, 0, 0x10, 4, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_ERR_ADD_MANDATORYGROUP = new EventDescriptor(0x45b, 0, 0x10, 3, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_REMOVE_MANDATORYGROUP = new EventDescriptor(0x3f8, 0, 0x10, 4, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_ERR_REMOVE_MANDATORYGROUP = new EventDescriptor(0x45c, 0, 0x10, 3, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_ADD_MANAGED_ACCOUNTS_CONTAINER = new EventDescriptor(0x3f9, 0, 0x10, 4, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_ERR_ADD_MANAGED_ACCOUNTS_CONTAINER = new EventDescriptor(0x45d, 0, 0x10, 3, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_SET_MANAGED_ACCOUNTS_CONTAINER = new EventDescriptor(0x3fa, 0, 0x10, 4, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_ERR_SET_MANAGED_ACCOUNTS_CONTAINER = new EventDescriptor(0x45e, 0, 0x10, 3, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_REMOVE_MANAGED_ACCOUNTS_CONTAINER = new EventDescriptor(0x3fb, 0, 0x10, 4, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_ERR_REMOVE_MANAGED_ACCOUNTS_CONTAINER = new EventDescriptor(0x45f, 0, 0x10, 3, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_UPDATE_LICENSE_FILE_PATH = new EventDescriptor(0x3fc, 0, 0x10, 4, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_ERR_UPDATE_LICENSE_FILE_PATH = new EventDescriptor(0x460, 0, 0x10, 3, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_ADD_AUTODISCOVER_DOMAIN = new EventDescriptor(0x3fd, 0, 0x10, 4, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_ERR_ADD_AUTODISCOVER_DOMAIN = new EventDescriptor(0x461, 0, 0x10, 3, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_REMOVE_AUTODISCOVER_DOMAIN = new EventDescriptor(0x3fe, 0, 0x10, 4, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_ERR_REMOVE_AUTODISCOVER_DOMAIN = new EventDescriptor(0x462, 0, 0x10, 3, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_UPDATE_DNS_PARAMS = new EventDescriptor(0x3ff, 0, 0x10, 4, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_ERR_UPDATE_DNS_PARAMS = new EventDescriptor(0x463, 0, 0x10, 3, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_TRANSFER_PDS_ADMIN_ROLE = new EventDescriptor(0x400, 0, 0x10, 4, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_ERR_TRANSFER_PDS_ADMIN_ROLE = new EventDescriptor(0x464, 0, 0x10, 3, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_UPDATE_ACCESS_CONTROL_PARAMS = new EventDescriptor(0x401, 0, 0x10, 4, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_ERR_UPDATE_ACCESS_CONTROL_PARAMS = new EventDescriptor(0x465, 0, 0x10, 3, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_UPDATE_MANAGED_ACCOUNT_PARAMS = new EventDescriptor(0x402, 0, 0x10, 4, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_ERR_UPDATE_MANAGED_ACCOUNT_PARAMS = new EventDescriptor(0x466, 0, 0x10, 3, 0, 2, -9223372036854775808L);
+        private static EventDescriptor EVENT_GENERAL_DEBUG = new EventDescriptor(0x69, 0, 0x10, 4, 0, 1, -9223372036854775808L);
     }
 }

@@ -963,5 +963,83 @@ namespace AdmPwd.PDS.Logging {
             }
             return templateWriteResult;
         }
+        
+        /// <summary>
+        /// 2 strings, in the order the publisher passes them
+        /// </summary>
+        internal unsafe bool TemplateTemplate_STRING_2(
+                    ref System.Diagnostics.Eventing.EventDescriptor eventDescriptor, 
+                    string String1, 
+                    string String2) {
+            const int argumentCount = 2;
+            bool templateWriteResult = true;
+            if (this.IsEnabled(eventDescriptor.Level, eventDescriptor.Keywords)) {
+                byte* pointer = stackalloc byte[(sizeof(EventData) * argumentCount)];
+                EventData* userData = ((EventData*)(pointer));
+                userData->Size = ((uint)(((String1.Length + 1) * 2)));
+                userData[1].Size = ((uint)(((String2.Length + 1) * 2)));
+                fixed (char* String1_ptr = String1) fixed (char* String2_ptr = String2) {
+                    userData->DataPointer = ((ulong)(String1_ptr));
+                    userData[1].DataPointer = ((ulong)(String2_ptr));
+                    templateWriteResult = this.WriteEvent(ref eventDescriptor, argumentCount, ((System.IntPtr)(pointer)));
+                }
+            }
+            return templateWriteResult;
+        }
+        
+        /// <summary>
+        /// 3 strings, in the order the publisher passes them
+        /// </summary>
+        internal unsafe bool TemplateTemplate_STRING_3(
+                    ref System.Diagnostics.Eventing.EventDescriptor eventDescriptor, 
+                    string String1, 
+                    string String2, 
+                    string String3) {
+            const int argumentCount = 3;
+            bool templateWriteResult = true;
+            if (this.IsEnabled(eventDescriptor.Level, eventDescriptor.Keywords)) {
+                byte* pointer = stackalloc byte[(sizeof(EventData) * argumentCount)];
+                EventData* userData = ((EventData*)(pointer));
+                userData->Size = ((uint)(((String1.Length + 1) * 2)));
+                userData[1].Size = ((uint)(((String2.Length + 1) * 2)));
+                userData[2].Size = ((uint)(((String3.Length + 1) * 2)));
+                fixed (char* String1_ptr = String1) fixed (char* String2_ptr = String2) fixed (char* String3_ptr = String3) {
+                    userData->DataPointer = ((ulong)(String1_ptr));
+                    userData[1].DataPointer = ((ulong)(String2_ptr));
+                    userData[2].DataPointer = ((ulong)(String3_ptr));
+                    templateWriteResult = this.WriteEvent(ref eventDescriptor, argumentCount, ((System.IntPtr)(pointer)));
+                }
+            }
+            return templateWriteResult;
+        }
+        
+        /// <summary>
+        /// 4 strings, in the order the publisher passes them
+        /// </summary>
+        internal unsafe bool TemplateTemplate_STRING_4(
+                    ref System.Diagnostics.Eventing.EventDescriptor eventDescriptor, 
+                    string String1, 
+                    string String2, 
+                    string String3, 
+                    string String4) {
+            const int argumentCount = 4;
+            bool templateWriteResult = true;
+            if (this.IsEnabled(eventDescriptor.Level, eventDescriptor.Keywords)) {
+                byte* pointer = stackalloc byte[(sizeof(EventData) * argumentCount)];
+                EventData* userData = ((EventData*)(pointer));
+                userData->Size = ((uint)(((String1.Length + 1) * 2)));
+                userData[1].Size = ((uint)(((String2.Length + 1) * 2)));
+                userData[2].Size = ((uint)(((String3.Length + 1) * 2)));
+                userData[3].Size = ((uint)(((String4.Length + 1) * 2)));
+                fixed (char* String1_ptr = String1) fixed (char* String2_ptr = String2) fixed (char* String3_ptr = String3) fixed (char* String4_ptr = String4) {
+                    userData->DataPointer = ((ulong)(String1_ptr));
+                    userData[1].DataPointer = ((ulong)(String2_ptr));
+                    userData[2].DataPointer = ((ulong)(String3_ptr));
+                    userData[3].DataPointer = ((ulong)(String4_ptr));
+                    templateWriteResult = this.WriteEvent(ref eventDescriptor, argumentCount, ((System.IntPtr)(pointer)));
+                }
+            }
+            return templateWriteResult;
+        }
     }
 }
