@@ -14,7 +14,7 @@ namespace AdmPwd.PDS
 {
 #pragma warning disable CA1812
 
-    [ServiceBehavior(Namespace = "http://schemas.vendor.example/services/AdmPwdPDS",
+    [ServiceBehavior(Namespace = "http://schemas.lanvetec.com/services/AdmPwdPDS",
         InstanceContextMode = InstanceContextMode.Single,
         ConcurrencyMode = ConcurrencyMode.Multiple)]
     public class AdmPwdPds: IAdmPwdPds
@@ -393,7 +393,7 @@ namespace AdmPwd.PDS
             {
                 ValidateForest(rq.ForestDnsName);
 
-                var identity = new System.Security.Principal.WindowsIdentity(rq.UserUpn);
+                var identity = new WindowsIdentity(rq.UserUpn);
                 var resultsCmp = AdmPwd.Utils.DirectoryUtils.GetComputerDN(rq.ForestDnsName, rq.ComputerName);
                 ValidateComputer(rq.ComputerName, resultsCmp);
                 var userPermStats = map.GetDomainForDN(resultsCmp[0]).GetUserPermissionOnComputerObject(
@@ -402,7 +402,7 @@ namespace AdmPwd.PDS
                     identity,
                     pdsConfigurationManger.ConfigPDS.AccessControl.HonorFullControlPermission,
                     pdsConfigurationManger.ConfigPDS.AccessControl.HonorAllExtendedRightsPermission,
-                    pdsConfigurationManger.ConfigPDS.AccessControl.HonorLocalGroupsFromComputerDomain);
+                    pdsConfigurationManger.ConfigPDS.AccessControl.HonorLocalGroupsFromRemoteComputerDomain);
                 rs.User = identity.Name;
                 foreach (var en in userPermStats.Permissions)
                 {
@@ -595,6 +595,41 @@ namespace AdmPwd.PDS
             }
         }
 
+        public GetPasswordResponse GetPassword(GetPasswordRequest rq)
+        {
+            switch (rq.Type)
+            {
+                case IdentityType.ComputerLocalAdmin:
+                    var cmp = GetAdminPassword(new GetAdminPasswordRequest() { ComputerName = rq.Identity, IncludePasswordHistory = rq.IncludePasswordHistory, ComputerIsDeleted = rq.IsDeleted, ForestDnsName = rq.ForestDnsName });
+                    return new GetPasswordResponse() { DN = cmp.ComputerDN, Name = cmp.ComputerName, Password = cmp.Password, ExpirationTime = cmp.ExpirationTime, KeyId = cmp.KeyId, PasswordHistory = cmp.PasswordHistory };
+                case IdentityType.ManagedDomainAccount:
+                    var acct = GetManagedAccountPassword(new GetManagedAccountPasswordRequest() { AccountName = rq.Identity, IncludePasswordHistory = rq.IncludePasswordHistory, ForestDnsName = rq.ForestDnsName });
+                    return new GetPasswordResponse() { DN = acct.DN, Name = acct.AccountName, Password = acct.Password, ExpirationTime = acct.ExpirationTime, KeyId = acct.KeyID, PasswordHistory = acct.PasswordHistory };
+            }
+            var fault = new ServiceFault { IssueCode = IssueType.UnrecognizedIdentityType, Issue = "Unrecognized identity type", Details = rq.Type.ToString() };
+            throw new FaultException<ServiceFault>(fault, new FaultReason(fault.Issue));
+        }
+
+        public ResetPasswordResponse ResetPassword(ResetPasswordRequest rq)
+        {
+            switch (rq.Type)
+            {
+                case IdentityType.ComputerLocalAdmin:
+                    return new ResetPasswordResponse() { DN = ResetAdminPassword(new ResetAdminPasswordRequest() { ComputerName = rq.Identity, WhenEffective = rq.WhenEffective, ForestDnsName = rq.ForestDnsName }).ComputerDN };
+                case IdentityType.ManagedDomainAccount:
+                    return new ResetPasswordResponse() { DN = ResetManagedAccountPassword(new ResetManagedAccountPasswordRequest() { AccountName = rq.Identity, WhenEffective = rq.WhenEffective, ForestDnsName = rq.ForestDnsName }).AccountDN };
+            }
+            var fault = new ServiceFault { IssueCode = IssueType.UnrecognizedIdentityType, Issue = "Unrecognized identity type", Details = rq.Type.ToString() };
+            throw new FaultException<ServiceFault>(fault, new FaultReason(fault.Issue));
+        }
+
+        public GetSupportedForestNameResponse GetSupportedForestNames()
+        {
+            var rs = new GetSupportedForestNameResponse();
+            rs.ForestNames.AddRange(GetSupportedForests(new GetSupportedForestsRequest()).Forests.Select(f => f.ForestName));
+            return rs;
+        }
+
         public GetSupportedForestsResponse GetSupportedForests(GetSupportedForestsRequest rq)
         {
             List<SupportedForrest> list = null;
@@ -667,7 +702,7 @@ namespace AdmPwd.PDS
             catch (Exception e)
             {
                 var fault = new ServiceFault();
-                fault.IssueCode = IssueType.CannotUpserSupportedForest;
+                fault.IssueCode = IssueType.CannotUpsertSupportedForest;
                 fault.Issue = "Cannot upsert supported forest";
                 fault.Details = e.Message;
                 EVENTLOG_PUBLISHER.EventWrite_EVENT_ERR_SET_SUPPFOREST(rq.UpsertForest.ForestName, e.Message);

@@ -8,9 +8,27 @@ namespace AdmPwd.PDS
     /// <summary>
     /// AdmPwd.PDS WCF contract specification
     /// </summary>
-    [ServiceContract(Namespace = "http://schemas.vendor.example/services/AdmPwdPDS")]
+    [ServiceContract(Namespace = "http://schemas.lanvetec.com/services/AdmPwdPDS")]
     public interface IAdmPwdPds
     {
+        /// <summary>
+        /// Retrieves password of a computer's local admin or of a managed domain account
+        /// </summary>
+        /// <param name="rq">Request</param>
+        /// <returns>Password attribute value</returns>
+        [OperationContract]
+        [FaultContract(typeof(ServiceFault))]
+        GetPasswordResponse GetPassword(GetPasswordRequest rq);
+
+        /// <summary>
+        /// Resets password of a computer's local admin or of a managed domain account
+        /// </summary>
+        /// <param name="rq">Request</param>
+        /// <returns>DN of the object whose password was reset</returns>
+        [OperationContract]
+        [FaultContract(typeof(ServiceFault))]
+        ResetPasswordResponse ResetPassword(ResetPasswordRequest rq);
+
         /// <summary>
         /// Retrieves password
         /// </summary>
@@ -47,7 +65,7 @@ namespace AdmPwd.PDS
         /// <returns>Are rights valid?</returns>
         [OperationContract]
         [FaultContract(typeof(ServiceFault))]
-        IsKeyAdminResponse IsKeyAdmin();
+        IsPDSAdminResponse IsPDSAdmin();
 
         /// <summary>
         /// Retrieves single public key record
@@ -101,5 +119,48 @@ namespace AdmPwd.PDS
         [FaultContract(typeof(ServiceFault))]
         GetEnvironmentStatusResponse GetEnvironmentStatus(GetEnvironmentStatusRequest rq);
 
+        /// <summary>
+        /// Retrieves password of a managed domain account
+        /// </summary>
+        /// <param name="rq">Request</param>
+        /// <returns>Password attribute value</returns>
+        [OperationContract]
+        [FaultContract(typeof(ServiceFault))]
+        GetManagedAccountPasswordResponse GetManagedAccountPassword(GetManagedAccountPasswordRequest rq);
+
+        /// <summary>
+        /// Resets password of a managed domain account
+        /// </summary>
+        /// <param name="rq">Request</param>
+        /// <returns>DN of the account</returns>
+        [OperationContract]
+        [FaultContract(typeof(ServiceFault))]
+        ResetManagedAccountPasswordResponse ResetManagedAccountPassword(ResetManagedAccountPasswordRequest rq);
+
+        /// <summary>
+        /// Retrieves names of supported forests
+        /// </summary>
+        /// <returns>Forest names, without credentials</returns>
+        [OperationContract]
+        [FaultContract(typeof(ServiceFault))]
+        GetSupportedForestNameResponse GetSupportedForestNames();
+
+        /// <summary>
+        /// Retrieves supported forests, with credentials when asked
+        /// </summary>
+        /// <param name="rq">Request</param>
+        /// <returns>Supported forests</returns>
+        [OperationContract]
+        [FaultContract(typeof(ServiceFault))]
+        GetSupportedForestsResponse GetSupportedForests(GetSupportedForestsRequest rq);
+
+        /// <summary>
+        /// Adds or updates a supported forest
+        /// </summary>
+        /// <param name="rq">Request</param>
+        /// <returns>Forest as stored</returns>
+        [OperationContract]
+        [FaultContract(typeof(ServiceFault))]
+        UpsertSupportedForestResponse UpsertSupportedForest(UpsertSupportedForestRequest rq);
     }
 }
