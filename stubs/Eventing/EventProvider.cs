@@ -1,6 +1,7 @@
 // Stand-in for System.Diagnostics.Eventing (Windows event tracing), which Mono does not have.
 // Each written event becomes one line: time, event id, level and the event's fields, in the file
-// named by ADMPWD_EVENT_LOG, else on stderr. Only the members the service calls are here.
+// named by ADMPWD_EVENT_LOG, else on stderr. Fields are UTF-16 strings or 4/8-byte integers (an
+// 8-byte file time is shown as a date). Only the members the service calls are here.
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -55,12 +56,22 @@ namespace System.Diagnostics.Eventing
                 int size = Marshal.ReadInt32(block, 8);
                 if (size == 4)
                     fields[i] = Marshal.ReadInt32(address).ToString();
-                else if (size == 8)
-                    fields[i] = Marshal.ReadInt64(address).ToString();
+                else if (size == 8 && !IsText(address, 4))
+                    fields[i] = Marshal.ReadInt64(address) > 100000000000000000L
+                        ? DateTime.FromFileTime(Marshal.ReadInt64(address)).ToString("s") : Marshal.ReadInt64(address).ToString();
                 else
                     fields[i] = Marshal.PtrToStringUni(address, Math.Max(size / 2 - 1, 0));
             }
             return Write(eventDescriptor, string.Join(" | ", fields));
+        }
+
+        // A 3-character string with its terminator is 8 bytes, like a number or a file time.
+        private static bool IsText(IntPtr address, int units)
+        {
+            for (int i = 0; i < units - 1; i++)
+                if (Marshal.ReadInt16(address, i * 2) < 0x20)
+                    return false;
+            return Marshal.ReadInt16(address, (units - 1) * 2) == 0;
         }
 
         private static bool Write(EventDescriptor eventDescriptor, string text)
