@@ -1,6 +1,6 @@
 // Stand-in for System.Diagnostics.Eventing (Windows event tracing), which Mono does not have.
 // Each written event becomes one line: time, event id, level and the event's fields, in the file
-// named by ADMPWD_EVENT_LOG, else on stderr. Fields are UTF-16 strings or 4/8-byte integers (an
+// named by ADMPWD_EVENT_LOG, else on stderr. Fields are UTF-16 strings or 2/4/8-byte integers (an
 // 8-byte file time is shown as a date). Only the members the service calls are here.
 using System.IO;
 using System.Runtime.InteropServices;
@@ -54,7 +54,9 @@ namespace System.Diagnostics.Eventing
                 IntPtr block = data + i * 16;
                 IntPtr address = new IntPtr(Marshal.ReadInt64(block));
                 int size = Marshal.ReadInt32(block, 8);
-                if (size == 4)
+                if (size == 2 && Marshal.ReadInt16(address) != 0)
+                    fields[i] = ((ushort)Marshal.ReadInt16(address)).ToString();
+                else if (size == 4)
                     fields[i] = Marshal.ReadInt32(address).ToString();
                 else if (size == 8 && !IsText(address, 4))
                     fields[i] = Marshal.ReadInt64(address) > 100000000000000000L
