@@ -19,7 +19,7 @@ with open(os.path.join(root, '004_AdmPwd/src/Utils/Constants.cs')) as f:
     C = dict(re.findall(r'const string (\w+) = "([^"]*)"', f.read()))
 USER_CLASS = 'bf967aba-0de6-11d0-a285-00aa003049e2'
 USER_PASSWORD = 'PdsTest-User1'
-SEEDED = 'AdmPwd test data, seed 1'
+SEEDED = 'AdmPwd test data, seed 2'  # change it when the seed changes, so that a running DC gets the change
 
 lp = LoadParm()
 creds = Credentials()
@@ -176,8 +176,10 @@ if not db.search(domain_dn, expression='(sAMAccountName=OLDPC01$)', attrs=['cn']
     db.delete(computer('OLDPC01', wks, **stored((1, cipher('OLDPC01 last')), filetime(2025, 1, 1),
                                                  [(filetime(2024, 12, 1), 1, cipher('OLDPC01 last'))])))
 
-# Managed domain accounts: svc-app1 never set (expired), svc-app2 set until 2030, svc-app3 expired.
+# Managed domain accounts: svc-app1 never set (expired), svc-app2 set until 2030, svc-app3 expired,
+# svc-scratch for tests that write.
 user('svc-app1', acc)
+user('svc-scratch', acc)
 user('svc-app2', acc, **stored((1, cipher('svc-app2 current')), filetime(2030, 1, 1),
                                [(filetime(2024, 6, 1), 1, cipher('svc-app2 current')),
                                 (filetime(2024, 5, 1), 1, cipher('svc-app2 older'))]))

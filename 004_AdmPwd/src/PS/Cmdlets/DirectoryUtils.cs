@@ -9,7 +9,7 @@ using System.Net;
 using SearchScope = System.DirectoryServices.Protocols.SearchScope;
 using SecurityMasks = System.DirectoryServices.Protocols.SecurityMasks;
 
-namespace AdmPwd.PS.Cmdlets
+namespace AdmPwd.Utils
 {
     public static class DirectoryUtils
     {
@@ -405,6 +405,139 @@ namespace AdmPwd.PS.Cmdlets
                 o.PasswordsRemoved = (uint)passwordHistory.Count - o.PasswordsPreserved;
 
                 return o;
+            }
+        }
+
+        private const int PageSize = 500;
+
+        /// <summary>
+        /// Finds computers by name in the whole forest (Global Catalog)
+        /// </summary>
+        /// <param name="forestDnsName">Forest name</param>
+        /// <param name="computerName">Computer name (cn)</param>
+        /// <returns>Distinguished names found: none, one, or several when the name is ambiguous</returns>
+        public static List<string> GetComputerDN(string forestDnsName, string computerName)
+        {
+            return Search(string.Format("(&(objectCategory=computer)(cn={0}))", computerName), null, forestDnsName, ConnectionType.GlobalCatalog, PageSize);
+        }
+
+        /// <summary>
+        /// Finds deleted computers by name; a deleted object keeps its sAMAccountName
+        /// </summary>
+        public static List<string> GetDeletedComputerDN(string forestDnsName, string computerName)
+        {
+            var rv = new List<string>();
+            using (var conn = GetLdapConnection(forestDnsName, ConnectionType.LDAP))
+            {
+                var request = new SearchRequest(GetDomainDN(forestDnsName), string.Format("(&(objectClass=computer)(isDeleted=TRUE)(sAMAccountName={0}$))", computerName), SearchScope.Subtree, "1.1");
+                request.Controls.Add(new ShowDeletedControl());
+                var response = (SearchResponse)conn.SendRequest(request);
+                foreach (SearchResultEntry entry in response.Entries)
+                    rv.Add(entry.DistinguishedName);
+            }
+            return rv;
+        }
+
+        /// <summary>
+        /// Finds user accounts by sAMAccountName in the whole forest (Global Catalog)
+        /// </summary>
+        public static List<string> GetAccountDN(string forestDnsName, string accountName)
+        {
+            return Search(string.Format("(&(objectCategory=person)(objectClass=user)(sAMAccountName={0}))", accountName), null, forestDnsName, ConnectionType.GlobalCatalog, PageSize);
+        }
+
+        /// <summary>
+        /// Schedules a password reset: the stored expiration time becomes whenEffective, and whoever
+        /// manages the password (the computer's agent, or the service for a managed account) replaces it then
+        /// </summary>
+        public static void ResetPassword(string objectDN, string forestDnsName, DateTime whenEffective)
+        {
+            using (var conn = GetLdapConnection(forestDnsName, ConnectionType.LDAP))
+            {
+                conn.SendRequest(new ModifyRequest(objectDN, DirectoryAttributeOperation.Replace, Constants.TimestampAttributeName, whenEffective.ToFileTimeUtc().ToString()));
+            }
+        }
+
+        /// <summary>
+        /// Reads the stored password, its expiration and optionally its history of a computer; deleted computers too
+        /// </summary>
+        public static RawComputerPasswordInfo GetRawPasswordComputerInfo(string computerDN, string forestDnsName, bool includePasswordHistory)
+        {
+            var info = new RawComputerPasswordInfo();
+            GetRawPasswordInfo(info, "cn", computerDN, forestDnsName, includePasswordHistory);
+            return info;
+        }
+
+        /// <summary>
+        /// Reads the stored password, its expiration and optionally its history of a managed account
+        /// </summary>
+        public static RawAccountPasswordInfo GetRawPasswordAccountInfo(string accountDN, string forestDnsName, bool includePasswordHistory)
+        {
+            var info = new RawAccountPasswordInfo();
+            GetRawPasswordInfo(info, "sAMAccountName", accountDN, forestDnsName, includePasswordHistory);
+            return info;
+        }
+
+        private static void GetRawPasswordInfo(RawObjectPasswordInfo info, string nameAttribute, string objectDN, string forestDnsName, bool includePasswordHistory)
+        {
+            var attrsToReturn = new List<string> { nameAttribute, Constants.PasswordAttributeName, Constants.TimestampAttributeName };
+            if (includePasswordHistory)
+                attrsToReturn.Add(Constants.PasswordHistoryAttributeName);
+
+            using (var conn = GetLdapConnection(forestDnsName, ConnectionType.LDAP))
+            {
+                var request = new SearchRequest(objectDN, "(objectClass=*)", SearchScope.Base, attrsToReturn.ToArray());
+                request.Controls.Add(new ShowDeletedControl());
+                var entry = ((SearchResponse)conn.SendRequest(request)).Entries[0];
+
+                info.DistinguishedName = entry.DistinguishedName;
+                // A deleted object's cn is "<name>\nDEL:<guid>".
+                info.Name = (entry.Attributes[nameAttribute].GetValues(typeof(string))[0] as string).Split('\n')[0];
+                var password = entry.Attributes[Constants.PasswordAttributeName];
+                var expiration = entry.Attributes[Constants.TimestampAttributeName];
+                info.RawPassword = new RawPasswordInfo(password == null ? null : password.GetValues(typeof(string))[0] as string,
+                                                       expiration == null ? null : expiration.GetValues(typeof(string))[0] as string);
+                var history = entry.Attributes[Constants.PasswordHistoryAttributeName];
+                if (history != null)
+                    info.RawPasswordHistory = GetRawPasswordHistory(history.GetValues(typeof(string)) as string[]);
+            }
+        }
+
+        /// <summary>
+        /// Returns managed accounts below the container whose password has expired or was never set
+        /// </summary>
+        public static List<string> GetExpiredManagedAccounts(string containerDN, string domainName)
+        {
+            var filter = string.Format("(&(objectCategory=person)(objectClass=user)(|(!({0}=*))({0}<={1})))", Constants.TimestampAttributeName, DateTime.UtcNow.ToFileTimeUtc());
+            return Search(filter, containerDN, domainName, ConnectionType.LDAP, PageSize);
+        }
+
+        /// <summary>
+        /// Sets a managed account's password in one modification: the account's own password, the stored
+        /// (encrypted) copy, its expiration and, when history is kept, a history entry for it
+        /// </summary>
+        public static void SetManagedAccountPassword(string accountDN, uint keyId, string password, string encryptedPassword, string domainName, DateTime validUntil, bool keepHistory)
+        {
+            var mods = new List<DirectoryAttributeModification>();
+            var unicodePwd = new DirectoryAttributeModification { Name = "unicodePwd", Operation = DirectoryAttributeOperation.Replace };
+            unicodePwd.Add(System.Text.Encoding.Unicode.GetBytes("\"" + password + "\""));
+            mods.Add(unicodePwd);
+            var stored = new DirectoryAttributeModification { Name = Constants.PasswordAttributeName, Operation = DirectoryAttributeOperation.Replace };
+            stored.Add(RawPasswordInfo.Format(keyId, encryptedPassword));
+            mods.Add(stored);
+            var expiration = new DirectoryAttributeModification { Name = Constants.TimestampAttributeName, Operation = DirectoryAttributeOperation.Replace };
+            expiration.Add(validUntil.ToFileTimeUtc().ToString());
+            mods.Add(expiration);
+            if (keepHistory)
+            {
+                var history = new DirectoryAttributeModification { Name = Constants.PasswordHistoryAttributeName, Operation = DirectoryAttributeOperation.Add };
+                history.Add(RawPasswordHistoryInfo.Format(DateTime.UtcNow, keyId, encryptedPassword));
+                mods.Add(history);
+            }
+
+            using (var conn = GetLdapConnection(domainName, ConnectionType.LDAP))
+            {
+                conn.SendRequest(new ModifyRequest(accountDN, mods.ToArray()));
             }
         }
 
