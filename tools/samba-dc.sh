@@ -16,15 +16,16 @@ if ! up 389; then
       --realm="${ADMPWD_DNS_DOMAIN^^}" --domain=ADMPWD --host-name=dc1 --host-ip=127.0.0.1 \
       --dns-backend=SAMBA_INTERNAL --adminpass="$ADMPWD_LDAP_PASSWORD" \
       --option="interfaces=lo" --option="bind interfaces only=yes"
-    # Simple binds over plain LDAP, schema updates over LDAP, DNS updates without signing;
-    # no dns forwarder: nothing may be forwarded off this machine.
+    # Simple binds over plain LDAP, schema updates over LDAP, DNS updates without signing, its own
+    # pid file; no dns forwarder: nothing may be forwarded off this machine.
     sed -i -e '/dns forwarder/d' -e '/^\[global\]/a\
+\tpid directory = '"$dir"'\
 \tldap server require strong auth = no\
 \tdsdb:schema update allowed = true\
 \tallow dns updates = nonsecure' "$dir/etc/smb.conf"
   fi
   setsid samba -i -M single -s "$dir/etc/smb.conf" </dev/null >"$dir/samba.log" 2>&1 &
-  for _ in $(seq 120); do up 389 && up 3268 && break; sleep 1; done
+  for _ in $(seq 120); do up 389 && up 3268 && break; kill -0 $! 2>/dev/null || break; sleep 1; done
   up 389 || { tail -20 "$dir/samba.log"; echo "samba-dc: the DC did not start" >&2; exit 1; }
 fi
 /usr/bin/python3 tools/samba-seed.py
