@@ -41,6 +41,16 @@ namespace AdmPwd.PDS.KeyStore {
         // Generates key pair and returns its ID
         //
         UInt32 GenerateKeyPair(Int32 KeySize);
+
+        //
+        // Values passed to Initialize
+        //
+        public static class InitializationParameters {
+            public enum EncryptionLibraryType {
+                SOFTWARE_ENCRYPTION_LIB = 0,
+                SECURITY_WORLD_HSM = 1
+            }
+        }
     }
 
 } //AdmPwd.PDS.KeyStore

@@ -140,4 +140,13 @@ namespace AdmPwd.PDS
         public LicensedKeyStoreType KeyStoreType;
     }
 
+    /// <summary>
+    /// Key store licensed by the keystore_license entry; Free without one.
+    /// </summary>
+    public enum LicensedKeyStoreType
+    {
+        Free,
+        CryptomathicCSGKeyStore
+    }
+
 }

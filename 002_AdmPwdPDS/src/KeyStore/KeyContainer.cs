@@ -23,7 +23,7 @@ namespace AdmPwd.PDS.KeyStore
           this.KeySize = cngRsaKey.KeySize;
         }
       }
-      catch (System.Security.Cryptography.CryptographicException)
+      catch (Exception ex) when (ex is System.Security.Cryptography.CryptographicException || ex is NotImplementedException)
       {
         try
         {

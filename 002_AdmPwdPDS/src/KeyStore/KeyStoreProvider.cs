@@ -26,7 +26,7 @@ namespace AdmPwd.PDS.KeyStore
       // store type; other stores are returned as created.
       if (string.Compare(configManager.ConfigPDS.KeyStore.TypeName, "AdmPwd.PDS.KeyStores.CryptomathicCSGKeyStore", StringComparison.CurrentCultureIgnoreCase) == 0)
       {
-        if (LicenseData.Instance.KeyStore.KeyStoreType == LicKeyStoreTypes.KEYSTORE_TYPE_ENTERPRISE)
+        if (LicenseData.Instance.KeyStore.KeyStoreType == LicensedKeyStoreType.CryptomathicCSGKeyStore)
         {
           keyStore.Initialize((int)IKeyStore.InitializationParameters.EncryptionLibraryType.SECURITY_WORLD_HSM);
           EVENTLOG_PUBLISHER.EventWrite_EVENT_LIC_ADDON_VALIDATED("KeyStore", configManager.ConfigPDS.KeyStore.TypeName);
