@@ -402,7 +402,7 @@ namespace AdmPwd.PDS
                     identity,
                     pdsConfigurationManger.ConfigPDS.AccessControl.HonorFullControlPermission,
                     pdsConfigurationManger.ConfigPDS.AccessControl.HonorAllExtendedRightsPermission,
-                    pdsConfigurationManger.ConfigPDS.AccessControl.HonorLocalGroupsFromComputerDomain);
+                    pdsConfigurationManger.ConfigPDS.AccessControl.HonorLocalGroupsFromRemoteComputerDomain);
                 rs.User = identity.Name;
                 foreach (var en in userPermStats.Permissions)
                 {
@@ -600,19 +600,19 @@ namespace AdmPwd.PDS
             List<SupportedForrest> list = null;
 
             if (rq.isReturnCredentials)
-                list = pdsConfigurationManger.ConfigPDS.Forests.GetForests().Select(
+                list = pdsConfigurationManger.ConfigPDS.SupportedForests.Select(
                      f => new SupportedForrest()
                      {
-                         ForestName = f.ForestName,
+                         ForestName = f.DnsName,
                          User = f.User,
                          Password = f.Password,
                          KeyId = f.KeyId
                      }).ToList<SupportedForrest>();
             else
-                list = pdsConfigurationManger.ConfigPDS.Forests.GetForests().Select(
+                list = pdsConfigurationManger.ConfigPDS.SupportedForests.Select(
                     f => new SupportedForrest()
                     {
-                        ForestName = f.ForestName
+                        ForestName = f.DnsName
                     }).ToList<SupportedForrest>();
 
             return new GetSupportedForestsResponse() { Forests = list.ToArray() };
@@ -640,7 +640,7 @@ namespace AdmPwd.PDS
                     var keyStore = KeyStoreProvider.Instance;
                     uint keyId = rq.UpsertForest.KeyId.Value;
                     var encPassword = keyStore.Encrypt(ref keyId, rq.UpsertForest.Password);
-                    pdsConfigurationManger.ConfigPDS.Forests.UpsertForest(new SupportedForest
+                    pdsConfigurationManger.ConfigPDS.UpsertForest(new SupportedForest
                     {
                         ForestName = rq.UpsertForest.ForestName,
                         User = rq.UpsertForest.User,
@@ -653,7 +653,7 @@ namespace AdmPwd.PDS
                 }
                 else
                 {
-                    pdsConfigurationManger.ConfigPDS.Forests.UpsertForest(new SupportedForest
+                    pdsConfigurationManger.ConfigPDS.UpsertForest(new SupportedForest
                     {
                         ForestName = rq.UpsertForest.ForestName
                     });

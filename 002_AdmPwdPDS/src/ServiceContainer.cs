@@ -9,6 +9,7 @@ using System.ServiceModel;
 using System.ServiceProcess;
 using System.Threading;
 using AdmPwd.PDS.Config;
+using AutodiscoveryDomain = AdmPwd.PDS.Config.PDSDnsAutodiscoveryDomainToPublish;
 using AdmPwd.PDS.KeyStore;
 using AdmPwd.PDS.Logging;
 using AdmPwd.Types;
@@ -47,10 +48,10 @@ namespace AdmPwd.PDS
                     // A null or empty DomainsToPublish list falls back to the computer's own DNS
                     // domain, so there is always at least one domain to publish in.
                     if (pdsConfManager.ConfigPDS.Dns.Autodiscovery.DomainsToPublish == null ||
-                        pdsConfManager.ConfigPDS.Dns.Autodiscovery.DomainsToPublish.Count == 0)
+                        pdsConfManager.ConfigPDS.Dns.Autodiscovery.DomainsToPublish.Length == 0)
                     {
                         AutodiscoveryDomain NewElem = new AutodiscoveryDomain();
-                        NewElem.DomainName = DNSApi.GetComputerDnsDomain();
+                        NewElem.DnsName = DNSApi.GetComputerDnsDomain();
 
                         RegisterInDomains.Add(NewElem);
                     }
@@ -66,7 +67,7 @@ namespace AdmPwd.PDS
                     {
                         // Priority, weight and TTL come from configuration and are the same for
                         // every domain in the list.
-                        DNSApi.RegisterAutodiscoverData(WorkstationHostname, Elem.DomainName, Port,
+                        DNSApi.RegisterAutodiscoverData(WorkstationHostname, Elem.DnsName, Port,
                             pdsConfManager.ConfigPDS.Dns.Autodiscovery.Priority,
                             pdsConfManager.ConfigPDS.Dns.Autodiscovery.Weight,
                             pdsConfManager.ConfigPDS.Dns.Autodiscovery.TTL, false);
@@ -99,10 +100,10 @@ namespace AdmPwd.PDS
                 List<AutodiscoveryDomain> RegisterInDomains = new List<AutodiscoveryDomain>();
 
                 if (pdsConfManager.ConfigPDS.Dns.Autodiscovery.DomainsToPublish == null ||
-                    pdsConfManager.ConfigPDS.Dns.Autodiscovery.DomainsToPublish.Count == 0)
+                    pdsConfManager.ConfigPDS.Dns.Autodiscovery.DomainsToPublish.Length == 0)
                 {
                     AutodiscoveryDomain NewElem = new AutodiscoveryDomain();
-                    NewElem.DomainName = DNSApi.GetComputerDnsDomain();
+                    NewElem.DnsName = DNSApi.GetComputerDnsDomain();
 
                     RegisterInDomains.Add(NewElem);
                 }
@@ -119,7 +120,7 @@ namespace AdmPwd.PDS
                 // removal targets the same domains that were published.
                 foreach (AutodiscoveryDomain Elem in RegisterInDomains)
                 {
-                    DNSApi.RegisterAutodiscoverData(WorkstationHostname, Elem.DomainName, Port,
+                    DNSApi.RegisterAutodiscoverData(WorkstationHostname, Elem.DnsName, Port,
                         pdsConfManager.ConfigPDS.Dns.Autodiscovery.Priority,
                         pdsConfManager.ConfigPDS.Dns.Autodiscovery.Weight,
                         pdsConfManager.ConfigPDS.Dns.Autodiscovery.TTL, true);
@@ -170,7 +171,7 @@ namespace AdmPwd.PDS
             DomainMap Forests = DomainMap.Instance;
             // Forests are loaded once from configuration. Each later pass recounts the same set of
             // forests.
-            Forests.Load(pdsConfManager.ConfigPDS.Forests.ForestNames);
+            Forests.Load(new List<string>(Array.ConvertAll(pdsConfManager.ConfigPDS.SupportedForests, f => f.DnsName)));
 
             LicenseData License = LicenseData.Instance;
 
@@ -297,15 +298,15 @@ namespace AdmPwd.PDS
         private void PasswordManagementWorker()
         {
             IKeyStore keyStore = KeyStoreProvider.Instance;
-            ManagedAccountsConfig conf =
-                (ManagedAccountsConfig)ConfigurationManager.GetSection("ManagedAccounts");
+            PDSManagedAccounts conf =
+                pdsConfManager.ConfigPDS.ManagedAccounts;
             // PasswordManagementInterval is read as seconds. It is read once, so changing it needs
             // a restart.
-            TimeSpan interval = new TimeSpan(0, 0, conf.PasswordManagementInterval);
+            TimeSpan interval = new TimeSpan(0, 0, (int)conf.PasswordManagementInterval);
 
             do
             {
-                foreach (ManagedAccountContainer cntnr in conf.Containers)
+                foreach (PDSManagedAccountsContainer cntnr in conf.Containers)
                 {
                     try
                     {
@@ -315,7 +316,7 @@ namespace AdmPwd.PDS
 
                         foreach (ForestInfo forest in DomainMap.Instance)
                         {
-                            DomainInfo dom = forest.GetDomainForDN(cntnr.DN);
+                            DomainInfo dom = forest.GetDomainForDN(cntnr.DistinguishedName);
 
                             if (dom != null)
                             {
@@ -324,7 +325,7 @@ namespace AdmPwd.PDS
                             }
                         }
 
-                        List<string> expiredAccounts = DirectoryUtils.GetExpiredManagedAccounts(cntnr.DN, domain);
+                        List<string> expiredAccounts = DirectoryUtils.GetExpiredManagedAccounts(cntnr.DistinguishedName, domain);
                         // Containers with nothing expired are skipped before a generator is
                         // created.
                         if (expiredAccounts.Count == 0) continue;

@@ -20,7 +20,7 @@ namespace AdmPwd.PDS.Ldap
       }
       else
       {
-        SupportedForest configForest = PDSConfigurationManager.Instance.ConfigPDS.Forests.GetForest(serverName);
+        PDSForest configForest = PDSConfigurationManager.Instance.ConfigPDS.SupportedForests.FirstOrDefault(f => serverName.Equals(f.DnsName, System.StringComparison.CurrentCultureIgnoreCase));
         // Stored credentials are used only when the forest has a key id above zero; otherwise the
         // service identity is used.
         if (configForest != null && configForest.KeyId > 0)
