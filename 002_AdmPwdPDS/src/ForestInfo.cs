@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.DirectoryServices.Protocols;
 using AdmPwd.PDS.Ldap;
+using AdmPwd.Utils;
 
 namespace AdmPwd.PDS
 {

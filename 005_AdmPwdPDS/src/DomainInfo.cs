@@ -21,6 +21,8 @@ namespace AdmPwd.PDS
         protected uint _managedMachinesTotal;
         public uint ManagedMachines { get { return _managedMachines; } }
         public uint ManagedMachinesTotal { get { return _managedMachinesTotal; } }
+        protected uint _managedUserAccounts;
+        public uint ManagedUserAccounts { get { return _managedUserAccounts; } }
 
         protected static int StaleComputerThreshold = 60;
         protected static TimeSpan timeout = new TimeSpan(0, 5, 0);
@@ -108,6 +110,24 @@ namespace AdmPwd.PDS
 
             _managedMachines = managedMachines;
             _managedMachinesTotal = machineCount;
+        }
+
+        /// <summary>
+        /// Counts the user accounts in this domain that carry the managed password attribute.
+        /// </summary>
+        public void CountManagedUsers()
+        {
+            _managedUserAccounts = (uint)DirectoryUtils.Search(string.Format("(&(objectCategory=person)(objectClass=user)({0}=*))", Constants.PasswordAttributeName),
+                dn, DnsName, ConnectionType.LDAP, pageSize).Count;
+        }
+
+        /// <summary>
+        /// HasPermissionOnComputerObject with the access-control settings.
+        /// </summary>
+        public bool HasPermissionOnADObject(ADRightType permission, string objectDN, WindowsIdentity identity, Config.PDSAccessControl accessControl)
+        {
+            return HasPermissionOnComputerObject(permission, objectDN, identity, accessControl.HonorFullControlPermission,
+                accessControl.HonorAllExtendedRightsPermission, accessControl.HonorLocalGroupsFromRemoteComputerDomain);
         }
 
         /// <summary>

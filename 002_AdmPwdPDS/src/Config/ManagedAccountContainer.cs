@@ -38,7 +38,7 @@ namespace AdmPwd.PDS.Config
             set { base["keyId"] = value; }
         }
 
-        [ConfigurationProperty("passwordComplexity", IsRequired = false, DefaultValue = PasswordComplexity.Windows)]
+        [ConfigurationProperty("passwordComplexity", IsRequired = false, DefaultValue = PasswordComplexity.LargeSmallNumSpec)]
         public PasswordComplexity PasswordComplexity
         {
             get { return (PasswordComplexity)base["passwordComplexity"]; }
