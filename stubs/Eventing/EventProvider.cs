@@ -86,7 +86,7 @@ namespace System.Diagnostics.Eventing
                 if (string.IsNullOrEmpty(file))
                     Console.Error.WriteLine(line);
                 else
-                    File.AppendAllText(file, line + Environment.NewLine, Encoding.UTF8);
+                    File.AppendAllText(file, line + Environment.NewLine, new UTF8Encoding(false));
             }
             return true;
         }

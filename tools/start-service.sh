@@ -1,0 +1,20 @@
+#!/usr/bin/env bash
+# The README's start command: starts the Samba AD DC when it is not running, builds, and starts the
+# service under mono-service with its settings, key store and event log in run/pds/.
+# Stop it with: kill "$(cat run/pds/pds.lock)"
+set -euo pipefail
+cd "$(dirname "$0")/.."
+bash tools/samba-dc.sh
+source tools/env.sh
+dotnet build AdmPwd.slnx -v q -nologo >/dev/null
+mkdir -p run/pds
+[ -f run/pds/AdmPwd.PDS.Settings.xml ] || cp 002_AdmPwdPDS/AdmPwd.PDS.Settings.xml run/pds/
+export ADMPWD_PDS_SETTINGS="$PWD/run/pds/AdmPwd.PDS.Settings.xml"
+export ADMPWD_EVENT_LOG="${ADMPWD_EVENT_LOG:-$PWD/run/pds/events.log}"
+export ADMPWD_CALLER="${ADMPWD_CALLER:-ADMPWD\\pdsadmin}"
+mono-service -l:"$PWD/run/pds/pds.lock" -d:"$PWD/002_AdmPwdPDS/bin/Debug" "$PWD/002_AdmPwdPDS/bin/Debug/AdmPwd.PDS.exe"
+for i in $(seq 1 30); do
+  grep -q "event=100 " "$ADMPWD_EVENT_LOG" 2>/dev/null && break
+  sleep 1
+done
+echo "service started (pid $(cat run/pds/pds.lock)); event log: $ADMPWD_EVENT_LOG"
