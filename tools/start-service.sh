@@ -12,9 +12,12 @@ mkdir -p run/pds
 export ADMPWD_PDS_SETTINGS="$PWD/run/pds/AdmPwd.PDS.Settings.xml"
 export ADMPWD_EVENT_LOG="${ADMPWD_EVENT_LOG:-$PWD/run/pds/events.log}"
 export ADMPWD_CALLER="${ADMPWD_CALLER:-ADMPWD\\pdsadmin}"
+started=$(grep -c "event=100 " "$ADMPWD_EVENT_LOG" 2>/dev/null || true)
+# A lock file left by a service that is gone would keep mono-service from starting.
+[ -f run/pds/pds.lock ] && ! kill -0 "$(cat run/pds/pds.lock)" 2>/dev/null && rm -f run/pds/pds.lock
 mono-service -l:"$PWD/run/pds/pds.lock" -d:"$PWD/002_AdmPwdPDS/bin/Debug" "$PWD/002_AdmPwdPDS/bin/Debug/AdmPwd.PDS.exe"
 for i in $(seq 1 30); do
-  grep -q "event=100 " "$ADMPWD_EVENT_LOG" 2>/dev/null && break
+  [ "$(grep -c "event=100 " "$ADMPWD_EVENT_LOG" 2>/dev/null || true)" -gt "${started:-0}" ] && break
   sleep 1
 done
 echo "service started (pid $(cat run/pds/pds.lock)); event log: $ADMPWD_EVENT_LOG"

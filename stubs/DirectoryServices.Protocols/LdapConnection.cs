@@ -132,7 +132,9 @@ namespace System.DirectoryServices.Protocols
 
         private LdapConstraints Constraints(LdapConstraints cons, DirectoryRequest request)
         {
-            cons.TimeLimit = (int)Timeout.TotalMilliseconds;
+            // No client-side timer: Novell's timer thread can sleep a negative time under Mono and
+            // its exception ends the process. The server-side limit of a search stands.
+            cons.TimeLimit = 0;
             cons.ReferralFollowing = false;
             var controls = new List<LdapControl>();
             foreach (var c in request.Controls)
