@@ -123,12 +123,12 @@ namespace AdmPwd.Tests
             using (var conn = DirectoryUtils.GetLdapConnection(null, ConnectionType.LDAP))
                 conn.SendRequest(new ModifyRequest(dn, DirectoryAttributeOperation.Replace, Constants.PasswordHistoryAttributeName, history));
 
-            // KeepLast is raised by one and compared with ">", so KeepLast = 2 keeps four.
+            // The current password and the last two before it stay.
             var status = DirectoryUtils.CleanPasswordHistory(dn, null, 2);
             Assert.Equal("SCRATCH02", status.Name);
-            Assert.Equal(4u, status.PasswordsPreserved);
-            Assert.Equal(2u, status.PasswordsRemoved);
-            Assert.Equal(new[] { "p6", "p5", "p4", "p3" }, DirectoryUtils.GetRawPasswordComputerInfo(dn, null, true).RawPasswordHistory.Select(h => h.RawPassword));
+            Assert.Equal(3u, status.PasswordsPreserved);
+            Assert.Equal(3u, status.PasswordsRemoved);
+            Assert.Equal(new[] { "p6", "p5", "p4" }, DirectoryUtils.GetRawPasswordComputerInfo(dn, null, true).RawPasswordHistory.Select(h => h.RawPassword));
 
             status = DirectoryUtils.CleanPasswordHistory(dn, null, null, new DateTime(2024, 4, 15));
             Assert.Equal(2u, status.PasswordsPreserved);

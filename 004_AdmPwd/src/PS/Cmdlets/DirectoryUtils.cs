@@ -346,9 +346,8 @@ namespace AdmPwd.Utils
             var attrsToReturn = new string[] { "cn", Constants.PasswordHistoryAttributeName };
             var o = new PasswordCleanupStatus(objectDN);
 
-            // Null means keep everything. A limit above zero is raised by one, so with KeepLast=2
-            // indices 0 through 3 pass the break test. Zero stays zero, which still lets index 0
-            // through.
+            // Null means keep everything. A limit above zero is raised by one for the current
+            // password, the newest entry, so with KeepLast=2 indices 0 through 2 are kept.
             var keepLast = KeepLast ?? uint.MaxValue;
             if (keepLast > 0 && keepLast < uint.MaxValue)
                 keepLast += 1;
@@ -388,7 +387,7 @@ namespace AdmPwd.Utils
                 var historyToKeep = new List<string>();
                 for (int i = 0; i < passwordHistory.Count; i++)
                 {
-                    if (i > keepLast) break;
+                    if (i >= keepLast) break;
                     // Both rules must hold: an entry past the count limit is dropped even if it is
                     // recent, and an old entry is dropped even if it is within the count.
                     if (passwordHistory[i].ValidSince > cutoffDay)
