@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
@@ -56,8 +57,8 @@ namespace AdmPwd.Tests
 
             store.GenerateKeyPair(1024);
             uint unknown = 7;
-            Assert.Throws<KeyStoreException>(() => store.Encrypt(ref unknown, "x"));
-            Assert.Throws<KeyStoreException>(() => store.Decrypt(7, "AAAA"));
+            Assert.Throws<KeyNotFoundException>(() => store.Encrypt(ref unknown, "x"));
+            Assert.Throws<KeyNotFoundException>(() => store.Decrypt(7, "AAAA"));
 
             // A key file that is not a key is left out of the list and refused by id.
             File.WriteAllText(Path.Combine(folder, "2.key"), "not a key\n");

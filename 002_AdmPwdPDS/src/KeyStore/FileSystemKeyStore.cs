@@ -53,7 +53,8 @@ namespace AdmPwd.PDS.KeyStore
 
     protected KeyContainer LoadKey(UInt32 keyID)
     {
-      if (!File.Exists(KeyFile(keyID))) throw new KeyStoreException($"Key not found: {keyID}");
+      // AdmPwdPds reports a KeyNotFoundException as a key id the store lacks.
+      if (!File.Exists(KeyFile(keyID))) throw new KeyNotFoundException($"Key not found: {keyID}");
       KeyContainer key = null;
       try
       {
