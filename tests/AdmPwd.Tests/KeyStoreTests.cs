@@ -56,8 +56,8 @@ namespace AdmPwd.Tests
 
             store.GenerateKeyPair(1024);
             uint unknown = 7;
-            Assert.Throws<KeyStoreException>(() => store.Encrypt(ref unknown, "x"));
-            Assert.Throws<KeyStoreException>(() => store.Decrypt(7, "AAAA"));
+            Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => store.Encrypt(ref unknown, "x"));
+            Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => store.Decrypt(7, "AAAA"));
 
             // A key file that is not a key is left out of the list and refused by id.
             File.WriteAllText(Path.Combine(folder, "2.key"), "not a key\n");

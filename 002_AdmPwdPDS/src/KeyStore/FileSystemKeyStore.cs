@@ -53,7 +53,7 @@ namespace AdmPwd.PDS.KeyStore
 
     protected KeyContainer LoadKey(UInt32 keyID)
     {
-      if (!File.Exists(KeyFile(keyID))) throw new KeyStoreException($"Key not found: {keyID}");
+      if (!File.Exists(KeyFile(keyID))) throw new KeyNotFoundException($"Key not found: {keyID}");
       KeyContainer key = null;
       try
       {
