@@ -23,7 +23,7 @@ namespace AdmPwd.Tests
         public const string Domain = "DC=admpwd,DC=test";
         public readonly string Computer = "SVCT" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
         public readonly string Account = "svct-" + Guid.NewGuid().ToString("N").Substring(0, 6);
-        public readonly string EventLog = Path.GetTempFileName();
+        public readonly string EventLog = Path.GetTempFileName(), PreviousEventLog = Environment.GetEnvironmentVariable("ADMPWD_EVENT_LOG");
         public readonly uint KeyId;
         public string ComputerDN => "CN=" + Computer + ",OU=Workstations,OU=PDS Test," + Domain;
         public string AccountDN => "CN=" + Account + ",OU=Managed Accounts,OU=PDS Test," + Domain;
@@ -35,30 +35,25 @@ namespace AdmPwd.Tests
             DomainMap.Instance.Load(new List<string>());
             KeyId = KeyStoreProvider.Instance.GenerateKeyPair(2048);
             // The oldest entry of the computer's history is encrypted with a key the store does not hold.
-            var computer = Stored("Svct-Current", new DateTime(2031, 1, 1),
-                new DateTime(2025, 3, 1), KeyId, "Svct-Current", new DateTime(2025, 2, 1), KeyId, "Svct-Older", new DateTime(2025, 1, 1), 999u, null);
+            var computer = Stored("Svct-Current", (new DateTime(2025, 3, 1), KeyId, "Svct-Current"), (new DateTime(2025, 2, 1), KeyId, "Svct-Older"), (new DateTime(2025, 1, 1), 999u, null));
             Ldap(c =>
             {
                 c.Add(new Ldap.LdapEntry(ComputerDN, With(computer, "computer", Computer + "$", "4096")));
-                c.Add(new Ldap.LdapEntry(AccountDN, With(Stored("Acct-Current", new DateTime(2031, 1, 1), new DateTime(2025, 3, 1), KeyId, "Acct-Current"), "user", Account, "514")));
+                c.Add(new Ldap.LdapEntry(AccountDN, With(Stored("Acct-Current", (new DateTime(2025, 3, 1), KeyId, "Acct-Current")), "user", Account, "514")));
             });
         }
 
-        Ldap.LdapAttributeSet Stored(string password, DateTime expiry, params object[] history)
+        // Expires 2031-01-01; a history entry without a password holds data no key decrypts.
+        Ldap.LdapAttributeSet Stored(string password, params (DateTime since, uint keyId, string password)[] history)
         {
             uint id = KeyId;
             var set = new Ldap.LdapAttributeSet
             {
                 new Ldap.LdapAttribute(Constants.PasswordAttributeName, RawPasswordInfo.Format(KeyId, KeyStoreProvider.Instance.Encrypt(ref id, password))),
-                new Ldap.LdapAttribute(Constants.TimestampAttributeName, expiry.ToFileTimeUtc().ToString()),
+                new Ldap.LdapAttribute(Constants.TimestampAttributeName, new DateTime(2031, 1, 1).ToFileTimeUtc().ToString()),
             };
-            var values = new List<string>();
-            for (int i = 0; i < history.Length; i += 3)
-            {
-                id = (uint)history[i + 1];
-                values.Add(RawPasswordHistoryInfo.Format((DateTime)history[i], id, history[i + 2] == null ? "AAAA" : KeyStoreProvider.Instance.Encrypt(ref id, (string)history[i + 2])));
-            }
-            set.Add(new Ldap.LdapAttribute(Constants.PasswordHistoryAttributeName, values.ToArray()));
+            set.Add(new Ldap.LdapAttribute(Constants.PasswordHistoryAttributeName, history.Select(h =>
+                RawPasswordHistoryInfo.Format(h.since, h.keyId, h.password == null ? "AAAA" : KeyStoreProvider.Instance.Encrypt(ref h.keyId, h.password))).ToArray()));
             return set;
         }
 
@@ -91,6 +86,7 @@ namespace AdmPwd.Tests
         {
             Ldap(c => { c.Delete(ComputerDN); c.Delete(AccountDN); });
             File.Delete(KeyFile(KeyId));
+            Environment.SetEnvironmentVariable("ADMPWD_EVENT_LOG", PreviousEventLog);
             File.Delete(EventLog);
         }
     }
