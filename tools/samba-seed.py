@@ -19,7 +19,7 @@ with open(os.path.join(root, '004_AdmPwd/src/Utils/Constants.cs')) as f:
     C = dict(re.findall(r'const string (\w+) = "([^"]*)"', f.read()))
 USER_CLASS = 'bf967aba-0de6-11d0-a285-00aa003049e2'
 USER_PASSWORD = 'PdsTest-User1'
-SEEDED = 'AdmPwd test data, seed 2'  # change it when the seed changes, so that a running DC gets the change
+SEEDED = 'AdmPwd test data, seed 3'  # change it when the seed changes, so that a running DC gets the change
 
 lp = LoadParm()
 creds = Credentials()
@@ -184,6 +184,17 @@ user('svc-app2', acc, **stored((1, cipher('svc-app2 current')), filetime(2030, 1
                                [(filetime(2024, 6, 1), 1, cipher('svc-app2 current')),
                                 (filetime(2024, 5, 1), 1, cipher('svc-app2 older'))]))
 user('svc-app3', acc, **stored((1, cipher('svc-app3 current')), filetime(2020, 1, 1), []))
+
+# Background worker tests (tests/AdmPwd.Tests/WorkerTests.cs), which reset these before each test:
+# wrk-rotate and wrk-nohist expire, wrk-valid and wrk-fresh are set until 2030; WRK-PC01 is counted.
+wt = add('OU=Worker Tests,' + top, objectClass='organizationalUnit')
+for name in ['Rotate', 'No History', 'Nothing Expired']:
+    add('OU=%s,%s' % (name, wt), objectClass='organizationalUnit')
+user('wrk-rotate', 'OU=Rotate,' + wt)
+user('wrk-valid', 'OU=Rotate,' + wt, **stored((1, cipher('wrk-valid current')), filetime(2030, 1, 1), []))
+user('wrk-nohist', 'OU=No History,' + wt)
+user('wrk-fresh', 'OU=Nothing Expired,' + wt, **stored((1, cipher('wrk-fresh current')), filetime(2030, 1, 1), []))
+computer('WRK-PC01', wt, **stored((1, cipher('WRK-PC01 current')), filetime(2030, 1, 1), []))
 
 # Rights: readers may read and resetters may reset every password below OU=PDS Test (inherited);
 # carol is denied read on WKS01; on WKS02 the domain-local PDS-Local-Readers may read and
