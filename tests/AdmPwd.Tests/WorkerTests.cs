@@ -109,9 +109,9 @@ namespace AdmPwd.Tests
             Assert.Equal(14, password.Length);
             Assert.All(new[] { "[A-Z]", "[a-z]", "[0-9]", "[^A-Za-z0-9]" }, c => Assert.True(Regex.IsMatch(password, c), c));
             Assert.InRange(info.RawPassword.ValidUntil, DateTime.UtcNow.AddMinutes(55), DateTime.UtcNow.AddMinutes(65));
-            // History length 1 keeps the new entry and, as CleanPasswordHistory counts, the two before it.
-            Assert.Equal(new[] { info.RawPassword.RawPassword, "old4", "old3" }, info.RawPasswordHistory.Select(h => h.RawPassword));
-            Assert.Equal(new[] { "event=3000 level=4 " + dn, "event=3002 level=4 " + dn + " | 3" }, Events());
+            // History length 1 keeps the new entry and the one before it.
+            Assert.Equal(new[] { info.RawPassword.RawPassword, "old4" }, info.RawPasswordHistory.Select(h => h.RawPassword));
+            Assert.Equal(new[] { "event=3000 level=4 " + dn, "event=3002 level=4 " + dn + " | 2" }, Events());
             Assert.Equal(Cipher("wrk-valid current"), DirectoryUtils.GetRawPasswordAccountInfo("CN=wrk-valid," + Rotate, null, false).RawPassword.RawPassword);
 
             // The account itself now signs in with it.
