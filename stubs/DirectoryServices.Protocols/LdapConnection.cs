@@ -146,6 +146,11 @@ namespace System.DirectoryServices.Protocols
             return cons;
         }
 
+        // Novell's Disconnect races its own reader thread under Mono (NullReferenceException or an
+        // ObjectDisposedException on that thread, which ends the process), so connections are never
+        // disconnected: each server and account keeps one bound connection, shared and reused.
+        private static readonly Dictionary<string, Nv.LdapConnection> pool = new Dictionary<string, Nv.LdapConnection>();
+
         private void Connect()
         {
             if (conn != null)
@@ -160,18 +165,27 @@ namespace System.DirectoryServices.Protocols
                 if (parts.Length > 1 && (port == 389 || port == 0))
                     port = int.Parse(parts[1]);
             }
-            conn = new Nv.LdapConnection();
-            conn.Connect(string.IsNullOrEmpty(host) ? "localhost" : host, port == 0 ? 389 : port);
-            if (credential != null)
-                conn.Bind(3, string.IsNullOrEmpty(credential.Domain) ? credential.UserName : credential.Domain + "\\" + credential.UserName, credential.Password);
-            else if (Environment.GetEnvironmentVariable("ADMPWD_LDAP_USER") != null)
-                conn.Bind(3, Environment.GetEnvironmentVariable("ADMPWD_LDAP_USER"), Environment.GetEnvironmentVariable("ADMPWD_LDAP_PASSWORD"));
+            host = string.IsNullOrEmpty(host) ? "localhost" : host;
+            port = port == 0 ? 389 : port;
+            var user = credential != null ? (string.IsNullOrEmpty(credential.Domain) ? credential.UserName : credential.Domain + "\\" + credential.UserName)
+                : Environment.GetEnvironmentVariable("ADMPWD_LDAP_USER");
+            var password = credential != null ? credential.Password : Environment.GetEnvironmentVariable("ADMPWD_LDAP_PASSWORD");
+            var key = host + ":" + port + "|" + user + "|" + password;
+            lock (pool)
+            {
+                if (!pool.TryGetValue(key, out conn) || !conn.Connected)
+                {
+                    conn = new Nv.LdapConnection();
+                    conn.Connect(host, port);
+                    if (user != null)
+                        conn.Bind(3, user, password);
+                    pool[key] = conn;
+                }
+            }
         }
 
         public void Dispose()
         {
-            if (conn != null && conn.Connected)
-                conn.Disconnect();
             conn = null;
         }
 

@@ -20,31 +20,24 @@ namespace AdmPwd.PDS
             if (name == null)
                 throw new ArgumentNullException(nameof(name));
             var conn = Connect();
-            try
-            {
-                var rootDse = conn.Read("", new[] { "defaultNamingContext", "configurationNamingContext" });
-                var domainDN = rootDse.getAttribute("defaultNamingContext").StringValue;
-                var account = Find(conn, domainDN, name, "objectSid", "sAMAccountName");
-                if (account == null)
-                    throw new SecurityException("No account " + name + " in the directory");
+            var rootDse = conn.Read("", new[] { "defaultNamingContext", "configurationNamingContext" });
+            var domainDN = rootDse.getAttribute("defaultNamingContext").StringValue;
+            var account = Find(conn, domainDN, name, "objectSid", "sAMAccountName");
+            if (account == null)
+                throw new SecurityException("No account " + name + " in the directory");
 
-                User = ToSid(account.getAttribute("objectSid").ByteValue);
-                Groups = new List<IdentityReference>();
-                var tokenGroups = conn.Read(account.DN, new[] { "tokenGroups" }).getAttribute("tokenGroups");
-                if (tokenGroups != null)
-                    foreach (var value in tokenGroups.ByteValueArray)
-                        Groups.Add(ToSid(value));
+            User = ToSid(account.getAttribute("objectSid").ByteValue);
+            Groups = new List<IdentityReference>();
+            var tokenGroups = conn.Read(account.DN, new[] { "tokenGroups" }).getAttribute("tokenGroups");
+            if (tokenGroups != null)
+                foreach (var value in tokenGroups.ByteValueArray)
+                    Groups.Add(ToSid(value));
 
-                var partitions = conn.Search("CN=Partitions," + rootDse.getAttribute("configurationNamingContext").StringValue,
-                    LdapConnection.SCOPE_ONE, "(&(objectClass=crossRef)(nCName=" + Escape(domainDN) + "))",
-                    new[] { "nETBIOSName" }, false);
-                var domain = partitions.hasMore() ? partitions.next().getAttribute("nETBIOSName").StringValue : null;
-                Name = domain + "\\" + account.getAttribute("sAMAccountName").StringValue;
-            }
-            finally
-            {
-                conn.Disconnect();
-            }
+            var partitions = conn.Search("CN=Partitions," + rootDse.getAttribute("configurationNamingContext").StringValue,
+                LdapConnection.SCOPE_ONE, "(&(objectClass=crossRef)(nCName=" + Escape(domainDN) + "))",
+                new[] { "nETBIOSName" }, false);
+            var domain = partitions.hasMore() ? partitions.next().getAttribute("nETBIOSName").StringValue : null;
+            Name = domain + "\\" + account.getAttribute("sAMAccountName").StringValue;
         }
 
         public string Name { get; }
@@ -59,26 +52,28 @@ namespace AdmPwd.PDS
         internal static SecurityIdentifier LookupSid(string name)
         {
             var conn = Connect();
-            try
-            {
-                var domainDN = conn.Read("", new[] { "defaultNamingContext" }).getAttribute("defaultNamingContext").StringValue;
-                var account = Find(conn, domainDN, name, "objectSid");
-                return account == null ? null : ToSid(account.getAttribute("objectSid").ByteValue);
-            }
-            finally
-            {
-                conn.Disconnect();
-            }
+            var domainDN = conn.Read("", new[] { "defaultNamingContext" }).getAttribute("defaultNamingContext").StringValue;
+            var account = Find(conn, domainDN, name, "objectSid");
+            return account == null ? null : ToSid(account.getAttribute("objectSid").ByteValue);
         }
+
+        // One connection, kept: Novell's Disconnect races its reader thread under Mono and can end
+        // the process.
+        private static LdapConnection shared;
 
         private static LdapConnection Connect()
         {
-            var server = (Environment.GetEnvironmentVariable("ADMPWD_LDAP_SERVER") ?? "localhost").Split(':');
-            var conn = new LdapConnection();
-            conn.Connect(server[0], server.Length > 1 ? int.Parse(server[1]) : LdapConnection.DEFAULT_PORT);
-            conn.Bind(LdapConnection.Ldap_V3, Environment.GetEnvironmentVariable("ADMPWD_LDAP_USER"),
-                Environment.GetEnvironmentVariable("ADMPWD_LDAP_PASSWORD"));
-            return conn;
+            lock (typeof(WindowsIdentity))
+            {
+                if (shared != null && shared.Connected)
+                    return shared;
+                var server = (Environment.GetEnvironmentVariable("ADMPWD_LDAP_SERVER") ?? "localhost").Split(':');
+                var conn = new LdapConnection();
+                conn.Connect(server[0], server.Length > 1 ? int.Parse(server[1]) : LdapConnection.DEFAULT_PORT);
+                conn.Bind(LdapConnection.Ldap_V3, Environment.GetEnvironmentVariable("ADMPWD_LDAP_USER"),
+                    Environment.GetEnvironmentVariable("ADMPWD_LDAP_PASSWORD"));
+                return shared = conn;
+            }
         }
 
         // DOMAIN\account and account go by sAMAccountName; account@suffix by userPrincipalName, or
