@@ -171,8 +171,26 @@ namespace System.DirectoryServices.Protocols
         public void Dispose()
         {
             if (conn != null && conn.Connected)
-                conn.Disconnect();
+                Disconnect(conn);
             conn = null;
+        }
+
+        // Novell's Disconnect disposes the socket's stream before it stops its reader thread: a
+        // reader then between two reads fails on the disposed stream, and that exception ends the
+        // process. Shut down, the socket gives the reader an end of stream, which it handles by
+        // closing the connection itself; Disconnect then has no more to do. (The WindowsSignIn
+        // stand-in disconnects its connections here too.)
+        public static void Disconnect(Nv.LdapConnection conn)
+        {
+            var flags = Reflection.BindingFlags.NonPublic | Reflection.BindingFlags.Instance;
+            var connection = typeof(Nv.LdapConnection).GetField("conn", flags).GetValue(conn);
+            var reader = (Threading.Thread)connection.GetType().GetField("reader", flags).GetValue(connection);
+            if (reader != null)
+            {
+                ((Net.Sockets.TcpClient)connection.GetType().GetField("socket", flags).GetValue(connection)).Client.Shutdown(Net.Sockets.SocketShutdown.Both);
+                reader.Join();
+            }
+            conn.Disconnect();
         }
 
         // Novell works in sbyte[]; values are copied, not cast (a cast array breaks Mono's ACE parser).

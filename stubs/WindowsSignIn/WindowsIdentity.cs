@@ -43,7 +43,7 @@ namespace AdmPwd.PDS
             }
             finally
             {
-                conn.Disconnect();
+                System.DirectoryServices.Protocols.LdapConnection.Disconnect(conn);
             }
         }
 
@@ -67,7 +67,7 @@ namespace AdmPwd.PDS
             }
             finally
             {
-                conn.Disconnect();
+                System.DirectoryServices.Protocols.LdapConnection.Disconnect(conn);
             }
         }
 
