@@ -143,6 +143,7 @@ namespace AdmPwd.PDSUtils
     {
       // Priorities rise in list order: the first entry gets 100, the second 101.
       ushort priority = 100;
+      _endpoints.Clear();
 
       foreach (var h in _cfg.PDSList)
       {
