@@ -19,7 +19,7 @@ with open(os.path.join(root, '004_AdmPwd/src/Utils/Constants.cs')) as f:
     C = dict(re.findall(r'const string (\w+) = "([^"]*)"', f.read()))
 USER_CLASS = 'bf967aba-0de6-11d0-a285-00aa003049e2'
 USER_PASSWORD = 'PdsTest-User1'
-SEEDED = 'AdmPwd test data, seed 2'  # change it when the seed changes, so that a running DC gets the change
+SEEDED = 'AdmPwd test data, seed 3 (CLI01)'  # change it when the seed changes, so that a running DC gets the change
 
 lp = LoadParm()
 creds = Credentials()
@@ -192,6 +192,9 @@ read, reset = C['ReadPasswordPermissionID'], C['ResetPasswordPermissionID']
 ace(top, '(OA;CIIO;CR;%s;;%s)(OA;CIIO;CR;%s;;%s)' % (read, sid(readers), reset, sid(resetters)))
 ace(wks01, '(OD;;CR;%s;;%s)' % (read, sid('CN=carol,' + people)))
 ace(wks02, '(OA;;CR;%s;;%s)(OD;;CR;%s;;%s)' % (read, sid(local_readers), reset, sid(resetters)))
+# CLI01: the client and cmdlet tests (run as Administrator, tools/test.sh) read and reset its password.
+admin = sid('CN=Administrator,CN=Users,' + domain_dn)
+ace(computer('CLI01', wks), '(OA;;CR;%s;;%s)(OA;;CR;%s;;%s)' % (read, admin, reset, admin))
 
 # Host names of the DC and of this machine in Samba's DNS.
 for host in ['dc1', os.environ['ADMPWD_COMPUTER_NAME'].lower()]:
