@@ -8,6 +8,12 @@ cd "$(dirname "$0")/.."
 source tools/env.sh
 dir="$PWD/run/samba"
 up() { (exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null; }
+# A new DC answers on its ports a little before it takes binds (its winbind server starts later):
+# bound binds as ADMPWD_LDAP_USER the way tools/samba-seed.py does.
+bound() { /usr/bin/python3 -c 'import os; from samba import samdb, param, credentials as c
+lp = param.LoadParm(); cr = c.Credentials(); cr.guess(lp); cr.set_kerberos_state(c.DONT_USE_KERBEROS)
+cr.set_username(os.environ["ADMPWD_LDAP_USER"]); cr.set_password(os.environ["ADMPWD_LDAP_PASSWORD"])
+samdb.SamDB(url="ldap://" + os.environ["ADMPWD_LDAP_SERVER"], credentials=cr, lp=lp)' 2>/dev/null; }
 
 if ! up 389; then
   if [ ! -f "$dir/etc/smb.conf" ]; then
@@ -25,7 +31,7 @@ if ! up 389; then
 \tallow dns updates = nonsecure' "$dir/etc/smb.conf"
   fi
   setsid samba -i -M single -s "$dir/etc/smb.conf" </dev/null >"$dir/samba.log" 2>&1 &
-  for _ in $(seq 120); do up 389 && up 3268 && break; kill -0 $! 2>/dev/null || break; sleep 1; done
-  up 389 || { tail -20 "$dir/samba.log"; echo "samba-dc: the DC did not start" >&2; exit 1; }
+  for _ in $(seq 120); do up 389 && up 3268 && bound && break; kill -0 $! 2>/dev/null || break; sleep 1; done
+  bound || { tail -20 "$dir/samba.log"; echo "samba-dc: the DC did not start" >&2; exit 1; }
 fi
 /usr/bin/python3 tools/samba-seed.py
