@@ -634,6 +634,10 @@ namespace AdmPwd.PDS
         {
             List<SupportedForrest> list = null;
 
+            // Service account names, encrypted passwords and key IDs are for PDS admins alone.
+            if (rq.isReturnCredentials && !IsPDSAdmin().IsPDSAdmin)
+                throw new UnauthorizedAccessException("Access denied");
+
             if (rq.isReturnCredentials)
                 list = pdsConfigurationManger.ConfigPDS.SupportedForests.Select(
                      f => new SupportedForrest()

@@ -52,6 +52,9 @@ namespace AdmPwd.PDS
     [DllImport("dnsapi", EntryPoint = "DnsAcquireContextHandle_W", CharSet = CharSet.Unicode, SetLastError = true, ExactSpelling = true)]
     private static extern int DnsAcquireContextHandle(int CredentialFlags, IntPtr Credentials, ref IntPtr pContext);
 
+    [DllImport("dnsapi", EntryPoint = "DnsReleaseContextHandle", SetLastError = true, ExactSpelling = true)]
+    private static extern void DnsReleaseContextHandle(IntPtr hContext);
+
     [DllImport("dnsapi", EntryPoint = "DnsModifyRecordsInSet_W", CharSet = CharSet.Unicode, SetLastError = true, ExactSpelling = true)]
     private static extern int DnsModifyRecordsInSet(IntPtr pAddRecords, IntPtr pDeleteRecords, QueryOptions options, IntPtr hContext, IntPtr pExtraList, IntPtr pReserved);
 
@@ -251,6 +254,9 @@ namespace AdmPwd.PDS
 
         if (pRecord != IntPtr.Zero)
           Marshal.FreeHGlobal(pRecord);
+
+        if (pContext != IntPtr.Zero)
+          DnsReleaseContextHandle(pContext);
       }
     }
   }

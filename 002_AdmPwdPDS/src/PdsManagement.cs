@@ -255,10 +255,9 @@ namespace AdmPwd.PDS
             try
             {
                 if (!IsAdmin(caller)) throw new UnauthorizedAccessException("Access denied");
-                // The existence check ignores case. Unlike AddSupportedForest, this filter does
-                // not skip entries whose DnsName is null.
+                // The existence check ignores case and skips entries whose DnsName is null.
                 if (_config.SupportedForests
-                    .Where(x => x.DnsName.Equals(rq.DnsName, StringComparison.CurrentCultureIgnoreCase)).FirstOrDefault() == null)
+                    .Where(x => x.DnsName != null && x.DnsName.Equals(rq.DnsName, StringComparison.CurrentCultureIgnoreCase)).FirstOrDefault() == null)
                 {
                     throw new ArgumentException($"Forest not found: {rq.DnsName}");
                 }
@@ -380,7 +379,7 @@ namespace AdmPwd.PDS
             catch (Exception ex)
             {
                 ServiceFault fault = new ServiceFault();
-                fault.IssueCode = IssueType.CannotAddSidMapping;
+                fault.IssueCode = IssueType.CannotGetSidMapping;
                 fault.Issue = "Cannot retrieve SID mapping";
                 fault.Details = ex.Message;
 
@@ -885,11 +884,15 @@ namespace AdmPwd.PDS
             {
                 if (!IsAdmin(caller)) throw new UnauthorizedAccessException("Access denied");
                 // The array is copied into a list, extended and assigned back, because an array
-                // cannot grow in place. The new array takes effect only when it is assigned.
-                var autodiscoverDomains = _config.Dns.Autodiscovery.DomainsToPublish.ToList();
-                autodiscoverDomains.Add( new Config.PDSDnsAutodiscoveryDomainToPublish() { DnsName = rq.Domain });
-                _config.Dns.Autodiscovery.DomainsToPublish = autodiscoverDomains.ToArray();
-                _config.Save();
+                // cannot grow in place. The new array takes effect only when it is assigned; the
+                // lock keeps a concurrent change from being lost between copy and assignment.
+                lock (_config)
+                {
+                    var autodiscoverDomains = _config.Dns.Autodiscovery.DomainsToPublish.ToList();
+                    autodiscoverDomains.Add( new Config.PDSDnsAutodiscoveryDomainToPublish() { DnsName = rq.Domain });
+                    _config.Dns.Autodiscovery.DomainsToPublish = autodiscoverDomains.ToArray();
+                    _config.Save();
+                }
 
                 Logging.EVENTLOG_PUBLISHER.EventWrite_EVENT_ADD_AUTODISCOVER_DOMAIN(caller.Name, rq.Domain);
 
@@ -926,22 +929,25 @@ namespace AdmPwd.PDS
             try
             {
                 if (!IsAdmin(caller)) throw new UnauthorizedAccessException("Access denied");
-                var autodiscoverDomains = _config.Dns.Autodiscovery.DomainsToPublish.ToList();
-                // This query is lazy and runs over the original array, not the list copy, so
-                // removing items from the copy in the loop below does not disturb the enumeration.
-                var domainToRemove = _config.Dns.Autodiscovery.DomainsToPublish.Where( x => x.DnsName.Equals(rq.Domain, StringComparison.CurrentCultureIgnoreCase));
-                // Asking to remove a domain that is not configured is an error, not a no-op.
-                if (!domainToRemove.Any()) throw new ArgumentException($"Cannot find domain in configuratiuon of autodiscovery parameters: {rq.Domain}");
-                foreach(var d in domainToRemove)
+                lock (_config)
                 {
-                    // List.Remove finds each entry by reference, so every match from the original
-                    // array is removed.
-                    autodiscoverDomains.Remove(d);
+                    var autodiscoverDomains = _config.Dns.Autodiscovery.DomainsToPublish.ToList();
+                    // This query is lazy and runs over the original array, not the list copy, so
+                    // removing items from the copy in the loop below does not disturb the enumeration.
+                    var domainToRemove = _config.Dns.Autodiscovery.DomainsToPublish.Where( x => x.DnsName != null && x.DnsName.Equals(rq.Domain, StringComparison.CurrentCultureIgnoreCase));
+                    // Asking to remove a domain that is not configured is an error, not a no-op.
+                    if (!domainToRemove.Any()) throw new ArgumentException($"Cannot find domain in configuratiuon of autodiscovery parameters: {rq.Domain}");
+                    foreach(var d in domainToRemove)
+                    {
+                        // List.Remove finds each entry by reference, so every match from the original
+                        // array is removed.
+                        autodiscoverDomains.Remove(d);
+                    }
+                    // The config changes only when the filtered array is assigned back. Save then
+                    // persists it.
+                    _config.Dns.Autodiscovery.DomainsToPublish = autodiscoverDomains.ToArray();
+                    _config.Save();
                 }
-                // The config changes only when the filtered array is assigned back. Save then
-                // persists it.
-                _config.Dns.Autodiscovery.DomainsToPublish = autodiscoverDomains.ToArray();
-                _config.Save();
 
                 Logging.EVENTLOG_PUBLISHER.EventWrite_EVENT_REMOVE_AUTODISCOVER_DOMAIN(caller.Name, rq.Domain);
             }

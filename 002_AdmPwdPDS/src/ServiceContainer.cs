@@ -394,16 +394,19 @@ namespace AdmPwd.PDS
         protected override void OnStart(string [] args)
         {
             // Hosts left from an earlier start are closed first, so calling Start again does not
-            // leave two listeners open.
+            // leave two listeners open. A host that failed to open is faulted and can only be aborted.
             if (pdsHost != null)
             {
-                pdsHost.Close();
+                if (pdsHost.State == CommunicationState.Faulted) pdsHost.Abort(); else pdsHost.Close();
             }
 
             if (clientReportingHost != null)
             {
-                clientReportingHost.Close();
+                if (clientReportingHost.State == CommunicationState.Faulted) clientReportingHost.Abort(); else clientReportingHost.Close();
             }
+
+            // A stop before this start left the handle set; the workers wait on it again.
+            stopRequestedHandle.Reset();
 
             // Windows services start with the system directory as their current directory. Setting
             // it to the base directory makes relative paths resolve next to the executable.
@@ -453,9 +456,11 @@ namespace AdmPwd.PDS
 
         protected override void OnStop()
         {
-            // The stop signal is raised before the records are withdrawn, so the registration
-            // thread leaves its wait and does not publish again.
+            // The stop signal is raised before the records are withdrawn, and a registration
+            // thread in the middle of a pass is waited for, so it does not publish again.
             stopRequestedHandle.Set();
+            if (DnsRegistrationThread != null)
+                DnsRegistrationThread.Join();
 
             // Records are withdrawn only when UnregisterOnShutdown is set. Otherwise they stay in
             // DNS after the service stops.
@@ -466,13 +471,13 @@ namespace AdmPwd.PDS
 
 			if (pdsHost != null)
 			{
-				pdsHost.Close();
+				if (pdsHost.State == CommunicationState.Faulted) pdsHost.Abort(); else pdsHost.Close();
 				pdsHost = null;
 			}
 
 			if (clientReportingHost != null)
 			{
-				clientReportingHost.Close();
+				if (clientReportingHost.State == CommunicationState.Faulted) clientReportingHost.Abort(); else clientReportingHost.Close();
 				clientReportingHost = null;
 			}
 			
@@ -480,8 +485,9 @@ namespace AdmPwd.PDS
         }
 
         /// <summary>
-        /// Manual reset, so once OnStop sets it, every later WaitOne on it returns true at once.
-        /// The DNS, licence and password loops all share it, and each exits on its next wait.
+        /// Manual reset, so once OnStop sets it, every later WaitOne on it returns true at once until
+        /// the next start resets it. The DNS, licence and password loops all share it, and each
+        /// exits on its next wait.
         /// </summary>
         private readonly EventWaitHandle stopRequestedHandle = new EventWaitHandle(false, EventResetMode.ManualReset);
         private Thread DnsRegistrationThread;

@@ -1,6 +1,6 @@
 /* Stand-in for Windows dnsapi.dll (DnsQuery_W, DnsRecordListFree, DnsAcquireContextHandle_W,
- * DnsModifyRecordsInSet_W) and kernel32's GetComputerNameExW, which Linux lacks; mapped onto this
- * library with Mono <dllmap> (see AdmPwd.dll.config and dllmap.xml beside this file).
+ * DnsReleaseContextHandle, DnsModifyRecordsInSet_W) and kernel32's GetComputerNameExW, which Linux
+ * lacks; mapped onto this library with Mono <dllmap> (see AdmPwd.dll.config and dllmap.xml beside this file).
  * Queries and RFC 2136 updates go to ADMPWD_DNS_SERVER (host[:port], else the host's resolvers)
  * through libresolv. Names come from ADMPWD_COMPUTER_NAME / ADMPWD_DNS_DOMAIN, else the host's.
  * Strings are UTF-8, as Mono marshals the callers' strings on Linux (CharSet.Auto, VBByRefStr).
@@ -160,6 +160,11 @@ int DnsAcquireContextHandle_W(int credentialFlags, void *credentials, void **con
     static int handle;
     *context = &handle;
     return 0;
+}
+
+/* The context holds nothing to release. */
+void DnsReleaseContextHandle(void *context)
+{
 }
 
 /* The zone holding name: the owner of the SOA record the server gives for it or a parent. */

@@ -188,10 +188,12 @@ namespace AdmPwd.Tests
         }
 
         [Fact]
-        public void OnlyAdminGeneratesKeys()
+        public void OnlyAdminGeneratesKeysAndReadsForestCredentials()
         {
+            var withCredentials = new GetSupportedForestsRequest { isReturnCredentials = true };
             PdsFixture.As("Administrator");
             Assert.True(pds.IsPDSAdmin().IsPDSAdmin);
+            Assert.NotNull(pds.GetSupportedForests(withCredentials).Forests);
             var key = pds.GenerateKeyPair(new GenerateKeyPairRequest { KeySize = 2048 }).Key;
             try
             {
@@ -208,6 +210,7 @@ namespace AdmPwd.Tests
             PdsFixture.As("alice");
             Assert.False(pds.IsPDSAdmin().IsPDSAdmin);
             Assert.Equal(IssueType.CannotGenerateKeyPair, PdsFixture.Fault(() => pds.GenerateKeyPair(new GenerateKeyPairRequest { KeySize = 2048 })).IssueCode);
+            Assert.Throws<UnauthorizedAccessException>(() => pds.GetSupportedForests(withCredentials));
         }
 
         [Fact]

@@ -214,6 +214,41 @@ namespace AdmPwd.Tests
             Assert.Equal(new[] { "event=103 level=4 " + Record, "event=101 level=4 " }, Events().Skip(Events().Length - 2));
         }
 
+        // Started again after a stop, the registration worker goes on once an interval. The test
+        // process has no endpoints configured, so the PDS host does not open and each pass fails
+        // on its missing base address (event 208). Each start's licence worker ends at its first
+        // pass, half a minute after it starts; the test waits for them.
+        [Fact]
+        public void StartAfterStopRunsTheWorkersAgain()
+        {
+            var autodiscovery = settings.Dns.Autodiscovery;
+            int interval = autodiscovery.RegistrationInterval;
+            string directory = Directory.GetCurrentDirectory();
+            autodiscovery.RegistrationInterval = 1;
+            settings.ManagedAccounts.Containers = new Config.PDSManagedAccountsContainer[0];
+            var svc = new ServiceContainer();
+            var licence = new List<Thread>();
+            Func<Thread> licenceThread = () => (Thread)typeof(ServiceContainer).GetField("LicenseValidationThread", Private).GetValue(svc);
+            try
+            {
+                svc.Start(null);
+                licence.Add(licenceThread());
+                Run(svc, "OnStop");
+                File.WriteAllText(eventLog, "");
+                svc.Start(null);
+                licence.Add(licenceThread());
+                Thread.Sleep(3500);
+                Assert.True(Events().Count(e => e.StartsWith("event=208 ")) >= 2, string.Join("\n", Events()));
+            }
+            finally
+            {
+                Run(svc, "OnStop");
+                licence.ForEach(t => t.Join());
+                autodiscovery.RegistrationInterval = interval;
+                Directory.SetCurrentDirectory(directory);
+            }
+        }
+
         [Fact]
         public void StopLeavesTheRecordWhenNotToUnregister()
         {
