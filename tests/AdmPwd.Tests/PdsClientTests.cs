@@ -137,10 +137,16 @@ namespace AdmPwd.Tests
 
                 PdsWrapper.SetSupportedForest(Local, new SupportedForest("cli.example", new NetworkCredential("pds2", "Forest-Pw2", "CLI"), cli01.Key.ID, false));
                 Assert.Equal(@"CLI\pds2", Assert.Single(PdsWrapper.GetSupportedForest(Local)).User.UserName);
+                // A credential without a domain (as read back) keeps its user name as it is.
+                PdsWrapper.SetSupportedForest(Local, Assert.Single(PdsWrapper.GetSupportedForest(Local)));
+                Assert.Equal(@"CLI\pds2", Assert.Single(PdsWrapper.GetSupportedForest(Local)).User.UserName);
+                PdsWrapper.AddSupportedForest(Local, new SupportedForest("plain.example", new NetworkCredential("pds", "Forest-Pw3"), cli01.Key.ID, false));
+                Assert.Equal("pds", PdsWrapper.GetSupportedForest(Local).Single(f => f.ForestName == "plain.example").User.UserName);
             }
             finally
             {
-                PdsWrapper.RemoveSupportedForest(Local, forest);
+                foreach (var stored in PdsWrapper.GetSupportedForest(Local))
+                    PdsWrapper.RemoveSupportedForest(Local, stored);
             }
             Assert.Empty(PdsWrapper.GetSupportedForest(Local));
         }
@@ -224,6 +230,32 @@ namespace AdmPwd.Tests
             Assert.Equal("None of discovered services seems to be reachable", Assert.Throws<AutodiscoverException>(() => PdsWrapper.IsPDSAdmin()).Message);
             Assert.True(PdsWrapper.IsPDSAdmin());
             Assert.Equal(61184, Local.Port);
+        }
+
+        // Another instance (PDS2) with a better priority in the domain's SRV records comes first,
+        // unless this machine's own (PDS1, the test service's) is preferred.
+        [Fact]
+        public void DiscoveryPutsThisMachineFirstWhenPreferred()
+        {
+            var discover = typeof(PdsWrapper).Assembly.GetType("AdmPwd.PDSUtils.AutodiscoverClient").GetMethod("GetAutodiscoverData");
+            Func<bool, string[]> hosts = prefer => ((List<PdsEndpoint>)discover.Invoke(null, new object[] { prefer })).Select(e => e.Host).ToArray();
+            string name = Environment.GetEnvironmentVariable("ADMPWD_COMPUTER_NAME");
+            Action<bool> pds2 = remove =>
+            {
+                Environment.SetEnvironmentVariable("ADMPWD_COMPUTER_NAME", "PDS2");
+                PDS.DNSApi.RegisterAutodiscoverData("PDS2", "admpwd.test", 61184, 50, 100, 1200, remove);
+                Environment.SetEnvironmentVariable("ADMPWD_COMPUTER_NAME", name);
+            };
+            pds2(false);
+            try
+            {
+                Assert.Equal(new[] { "PDS2.admpwd.test", "PDS1.admpwd.test" }, hosts(false));
+                Assert.Equal(new[] { "PDS1.admpwd.test", "PDS2.admpwd.test" }, hosts(true));
+            }
+            finally
+            {
+                pds2(true);
+            }
         }
 
         // The example (examples/ShowPassword) finds the service through the registry's PDSList, and

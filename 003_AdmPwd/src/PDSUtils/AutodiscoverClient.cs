@@ -161,8 +161,9 @@ namespace AdmPwd.PDSUtils
 			finally
 			{
 				// Runs on both success and failure, so the native record list is released even
-				// when an exception is thrown.
-				DnsRecordListFree(QueryResultsSet, 0);
+				// when an exception is thrown. Free type 1 (DnsFreeRecordList) frees every record
+				// of the chain and its strings.
+				DnsRecordListFree(QueryResultsSet, 1);
 			}
 
 			// Sorting comes before the local move so that only the local entry breaks the priority
@@ -170,7 +171,7 @@ namespace AdmPwd.PDSUtils
 			pdsList.Sort();
 			if (PreferLocalPDS)
 			{
-				var comnputerFQDN = AutodiscoverClient.GetComputerDnsHostName();
+				var comnputerFQDN = AutodiscoverClient.GetComputerDnsName();
 
 				// Locate localhost
 				int idx = pdsList.FindIndex(

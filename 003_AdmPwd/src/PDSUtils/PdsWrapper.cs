@@ -74,7 +74,7 @@ namespace AdmPwd.PDSUtils
                     // the service to use its own identity.
                     if (Forest.User != null)
                     {
-                        if (Forest.User.Domain != null)
+                        if (!string.IsNullOrEmpty(Forest.User.Domain))
                         {
                             newForest.UserName = Forest.User.Domain + @"\" + Forest.User.UserName;
                         }
@@ -108,7 +108,7 @@ namespace AdmPwd.PDSUtils
                     // format changes.
                     if (Forest.User != null)
                     {
-                        if (Forest.User.Domain != null)
+                        if (!string.IsNullOrEmpty(Forest.User.Domain))
                         {
                             setForest.UserName = Forest.User.Domain + @"\" + Forest.User.UserName;
                         }

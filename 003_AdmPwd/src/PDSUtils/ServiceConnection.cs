@@ -154,14 +154,14 @@ namespace AdmPwd.PDSUtils
         uint cfgTTL = 1200;
 
         // "host:5000" gives host and port 5000; parts after a second colon are ignored, and an
-        // unparsable port leaves cfgPort at 0.
+        // empty or unparsable port keeps the default 61184.
         if (cfgName.Contains(':'))
         {
           var parts = cfgName.Split(':');
 
           cfgName = parts[0];
 
-          ushort.TryParse(parts[1], out cfgPort);
+          if (!ushort.TryParse(parts[1], out cfgPort)) cfgPort = 61184;
         }
 
         _endpoints.Add(new PdsEndpoint(cfgName, cfgPort, cfgPrio, cfgWeight, cfgTTL));
