@@ -493,9 +493,10 @@ namespace AdmPwd.PS.Cmdlets
             else
             if (ParameterSetName.Equals("PdsName"))
             {
-                // An unmatched name yields a null endpoint here, with no not-found error raised by
-                // this cmdlet.
+                // An unmatched name raises PdsInstanceNotFound before the mapping is written.
                 Pds = PdsWrapper.GetPDS().Where(x => x.Host.Equals(PdsName, StringComparison.CurrentCultureIgnoreCase)).FirstOrDefault();
+                if (Pds == null)
+                    throw new ArgumentException("PdsInstanceNotFound", "PdsName");
                 PdsWrapper.AddSidMapping(Pds, new AdmPwd.Types.SidMapping(PrimarySid, MappedSid, Description));
             }
         }
@@ -534,9 +535,7 @@ namespace AdmPwd.PS.Cmdlets
 
             if (ResetAfter != null)
             {
-                // The identity type is always Computer here, whatever kind of account UserName
-                // names.
-                PdsWrapper.ResetPassword(ForestDnsName, UserName, AdmPwd.Types.IdentityType.LocalComputerAdmin, (DateTime)ResetAfter);
+                PdsWrapper.ResetPassword(ForestDnsName, UserName, AdmPwd.Types.IdentityType.ManagedDomainAccount, (DateTime)ResetAfter);
             }
         }
 

@@ -44,9 +44,11 @@ namespace AdmPwd.Utils
         /// then return true; otherwise return false.</returns>
         public static bool IsComputerObject(string DN, LdapConnection conn = null)
         {
-            // Create Directory Context using the connection settings.
+            // Create Directory Context using the connection settings; a connection made here is
+            // disposed after the check.
             if (conn == null)
-                conn = GetLdapConnection(null, ConnectionType.LDAP);
+                using (conn = GetLdapConnection(null, ConnectionType.LDAP))
+                    return IsComputerObject(DN, conn);
 
             // The base-scope search matches only when the object itself passes the filter. "1.1"
             // requests no attributes, so only the entry count is used.
@@ -66,9 +68,11 @@ namespace AdmPwd.Utils
         /// then return true; otherwise return false.</returns>
         public static bool IsUserObject(string DN, LdapConnection conn = null)
         {
-            // Create Directory Context using the connection settings
+            // Create Directory Context using the connection settings; a connection made here is
+            // disposed after the check.
             if (conn == null)
-                conn = GetLdapConnection(null, ConnectionType.LDAP);
+                using (conn = GetLdapConnection(null, ConnectionType.LDAP))
+                    return IsUserObject(DN, conn);
 
             // A user is recognized only when objectCategory is organizationalPerson as well as
             // objectClass user, which leaves out computer objects that also carry the user class.
@@ -299,8 +303,8 @@ namespace AdmPwd.Utils
                 request.Attributes.AddRange(attrsToReturn);
 
                 // Input that starts with ou=, cn= or dc= is taken as a full DN and read directly.
-                // Anything else is matched as an OU name across the subtree, with the text
-                // unescaped.
+                // Anything else is matched as an OU name across the subtree, with the filter's
+                // special characters escaped (RFC 4515).
                 if (identity.StartsWith(RDN, StringComparison.CurrentCultureIgnoreCase) || 
                     identity.StartsWith(CommonRDN, StringComparison.CurrentCultureIgnoreCase) ||
                     identity.StartsWith(DomainRDN, StringComparison.CurrentCultureIgnoreCase))
@@ -313,7 +317,8 @@ namespace AdmPwd.Utils
                 }
                 else
                 {
-                    request.Filter = string.Format("(&(objectClass={0})(objectCategory={1})(ou={2}))", ObjectClass, ObjectCategory, identity);
+                    request.Filter = string.Format("(&(objectClass={0})(objectCategory={1})(ou={2}))", ObjectClass, ObjectCategory,
+                        identity.Replace("\\", "\\5c").Replace("*", "\\2a").Replace("(", "\\28").Replace(")", "\\29").Replace("\0", "\\00"));
                     request.Scope = SearchScope.Subtree;
                 }
 

@@ -96,9 +96,8 @@ namespace AdmPwd.PS.Cmdlets
 
         public override int GetHashCode()
         {
-            // Hashes with case, while Equals ignores case. Two equal instances that differ only in
-            // case can therefore get different hashes. A null root context throws here.
-            return RootDomainNamingContext.GetHashCode();
+            // Hashes without case, as Equals compares. A null root context throws here.
+            return StringComparer.CurrentCultureIgnoreCase.GetHashCode(RootDomainNamingContext);
         }
 
         public static bool operator ==(ForestInfo d1, ForestInfo d2)

@@ -25,9 +25,10 @@ namespace AdmPwd.PS.Cmdlets
         {
             if (ParameterSetName.Equals("PdsName"))
             {
-                // There is no not-found check here, so an unmatched name passes a null Pds on to
-                // the role lookup.
+                // An unmatched name raises PdsInstanceNotFound before the role lookup.
                 Pds = PdsWrapper.GetPDS().Where(x => x.Host.Equals(PdsName, StringComparison.CurrentCultureIgnoreCase)).FirstOrDefault();
+                if (Pds == null)
+                    throw new ArgumentException("PdsInstanceNotFound", "PdsName");
             }
 
             WriteObject(PdsWrapper.GetPdsAdminRoleName(Pds));

@@ -28,9 +28,10 @@ namespace AdmPwd.PS.Cmdlets
 
             if (ParameterSetName.Equals("PdsName"))
             {
-                // If the lookup finds no match, Pds is null and it is passed on without the
-                // not-found check the other cmdlets make.
+                // If the lookup finds no match, PdsInstanceNotFound is raised, as the other cmdlets do.
                 Pds = PdsWrapper.GetPDS().Where(x => x.Host.Equals(PdsName, StringComparison.CurrentCultureIgnoreCase)).FirstOrDefault();
+                if (Pds == null)
+                    throw new ArgumentException("PdsInstanceNotFound", "PdsName");
                 PdsWrapper.RemoveSidMapping(Pds, PrimarySid);
             }
         }
