@@ -393,7 +393,7 @@ namespace AdmPwd.PDS
             {
                 ValidateForest(rq.ForestDnsName);
 
-                var identity = new WindowsIdentity(rq.UserUpn);
+                using var identity = new WindowsIdentity(rq.UserUpn);
                 var resultsCmp = AdmPwd.Utils.DirectoryUtils.GetComputerDN(rq.ForestDnsName, rq.ComputerName);
                 ValidateComputer(rq.ComputerName, resultsCmp);
                 var userPermStats = map.GetDomainForDN(resultsCmp[0]).GetUserPermissionOnComputerObject(

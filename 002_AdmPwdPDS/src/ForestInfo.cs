@@ -180,9 +180,9 @@ namespace AdmPwd.PDS
         }
         public override int GetHashCode()
         {
-            // Throws when RootDomainNamingContext is null, for example when the root DN had no
-            // SID.
-            return RootDomainNamingContext.GetHashCode();
+            // Hashes without case, as Equals compares. Throws when RootDomainNamingContext is null,
+            // for example when the root DN had no SID.
+            return StringComparer.CurrentCultureIgnoreCase.GetHashCode(RootDomainNamingContext);
         }
         /// <summary>
         /// The object casts avoid recursing into this operator while checking for null.

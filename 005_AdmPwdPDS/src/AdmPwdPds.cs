@@ -459,7 +459,7 @@ namespace AdmPwd.PDS
             try
             {
                 ValidateForest(rq.ForestDnsName);
-                WindowsIdentity user = new WindowsIdentity(rq.UserUpn);
+                using WindowsIdentity user = new WindowsIdentity(rq.UserUpn);
                 List<string> computerDNs = DirectoryUtils.GetComputerDN(rq.ForestDnsName, rq.ComputerName);
                 ValidateComputer(rq.ComputerName, computerDNs, false);
                 UserPermissionStats stats = domainMap.GetDomainForDN(computerDNs[0]).GetUserPermissionOnComputerObject(ADRightType.Read, computerDNs[0], user, _config.AccessControl.HonorFullControlPermission, _config.AccessControl.HonorAllExtendedRightsPermission, _config.AccessControl.HonorLocalGroupsFromComputerDomain);

@@ -47,6 +47,9 @@ namespace AdmPwd.PDS
         [DllImport("dnsapi", EntryPoint = "DnsAcquireContextHandle_W", ExactSpelling = true, CharSet = CharSet.Unicode, SetLastError = true)]
         private static extern int DnsAcquireContextHandle(int CredentialFlags, IntPtr Credentials, ref IntPtr pContext);
 
+        [DllImport("dnsapi", EntryPoint = "DnsReleaseContextHandle", ExactSpelling = true, SetLastError = true)]
+        private static extern void DnsReleaseContextHandle(IntPtr hContext);
+
         [DllImport("dnsapi", EntryPoint = "DnsModifyRecordsInSet_W", ExactSpelling = true, CharSet = CharSet.Unicode, SetLastError = true)]
         private static extern int DnsModifyRecordsInSet(IntPtr pAddRecords, IntPtr pDeleteRecords, QueryOptions options, IntPtr hContext, IntPtr pExtraList, IntPtr pReserved);
 
@@ -189,6 +192,10 @@ namespace AdmPwd.PDS
                 if (recordPtr != IntPtr.Zero)
                 {
                     Marshal.FreeHGlobal(recordPtr);
+                }
+                if (context != IntPtr.Zero)
+                {
+                    DnsReleaseContextHandle(context);
                 }
             }
         }

@@ -160,8 +160,10 @@ namespace AdmPwd.PDS
                         searchRequest = new SearchRequest();
                         searchRequest.DistinguishedName = dn;
                         // The matching rule OID in the filter walks membership transitively, so
-                        // groups that contain the user through other groups also match.
-                        searchRequest.Filter = string.Format(filterTemplate_LocalGroupsMemberOf, userdn);
+                        // groups that contain the user through other groups also match. The DN's
+                        // filter special characters are escaped (RFC 4515).
+                        searchRequest.Filter = string.Format(filterTemplate_LocalGroupsMemberOf,
+                            userdn.Replace("\\", "\\5c").Replace("*", "\\2a").Replace("(", "\\28").Replace(")", "\\29").Replace("\0", "\\00"));
                         searchRequest.Attributes.Add("objectSid");
                         
                         response = cn.SendRequest(searchRequest) as SearchResponse;
@@ -446,10 +448,9 @@ namespace AdmPwd.PDS
 
         public override int GetHashCode()
         {
-            // The hash is taken from DnsName with case kept, while Equals ignores case. Names that
-            // differ only in case may therefore fall into different hash buckets. A null DnsName
+            // The hash is taken from DnsName without case, as Equals compares. A null DnsName
             // throws here.
-            return DnsName.GetHashCode();
+            return StringComparer.CurrentCultureIgnoreCase.GetHashCode(DnsName);
         }
 
 

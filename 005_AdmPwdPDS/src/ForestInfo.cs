@@ -219,9 +219,8 @@ namespace AdmPwd.PDS
 
         public override int GetHashCode()
         {
-            // Throws when RootDomainNamingContext is null. It also hashes case-sensitively, while
-            // Equals ignores case.
-            return RootDomainNamingContext.GetHashCode();
+            // Hashes without case, as Equals compares; a null root context hashes as an empty one.
+            return StringComparer.CurrentCultureIgnoreCase.GetHashCode(RootDomainNamingContext ?? string.Empty);
         }
 
         public static bool operator ==(ForestInfo d1, ForestInfo d2)

@@ -64,6 +64,8 @@ namespace AdmPwd.PDS
             // A host left over from an earlier start in the same process is closed, since svcHost
             // is static.
             if (svcHost != null) svcHost.Close();
+            // A stop before this start left the event set; the threads wait on it again.
+            stopRequestedHandle.Reset();
             
             // Change working directory to exe's one
             System.IO.Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
@@ -312,8 +314,10 @@ namespace AdmPwd.PDS
 
         protected override void OnStop()
         {
-            // signal to threads to exit
+            // signal to threads to exit, and wait for a registration pass in progress, so it does
+            // not publish again after the record is withdrawn
             stopRequestedHandle.Set();
+            if (DnsRegistrationThread != null) DnsRegistrationThread.Join();
                         
             if (_config.Dns.Autodiscovery.UnregisterOnShutdown)
             {

@@ -12,8 +12,13 @@ using Novell.Directory.Ldap;
 
 namespace AdmPwd.PDS
 {
-    public class WindowsIdentity
+    public class WindowsIdentity : IDisposable
     {
+        // No logon token is held, so there is nothing to release.
+        public void Dispose()
+        {
+        }
+
         /// <param name="name">DOMAIN\account, account@suffix (UPN) or account.</param>
         public WindowsIdentity(string name)
         {

@@ -65,7 +65,7 @@ namespace AdmPwd.Tests
             return set;
         }
 
-        static void Ldap(Action<Ldap.LdapConnection> action)
+        public static void Ldap(Action<Ldap.LdapConnection> action)
         {
             var server = Environment.GetEnvironmentVariable("ADMPWD_LDAP_SERVER").Split(':');
             var conn = new Ldap.LdapConnection();
@@ -238,6 +238,29 @@ namespace AdmPwd.Tests
             Assert.Equal("ADMPWD\\carol", rs.User);
             Assert.Equal(new[] { "Deny", "Allow" }, rs.Permissions.Select(p => p.AccessType));
             Assert.Equal(new PDS.WindowsIdentity("ADMPWD\\carol").User.Value, rs.Permissions[0].Identity);
+        }
+
+        [Fact]
+        public void DomainLocalGroupsOfUserWithParenthesesAndCommaInName()
+        {
+            string people = "OU=People,OU=PDS Test," + PdsFixture.Domain, dn = @"CN=Night\, Ops (2)," + people;
+            PdsFixture.Ldap(c =>
+            {
+                c.Add(new Ldap.LdapEntry(dn, new Ldap.LdapAttributeSet { new Ldap.LdapAttribute("objectClass", "user"), new Ldap.LdapAttribute("sAMAccountName", "night-ops") }));
+                c.Modify("CN=PDS-Local-Readers," + people, new Ldap.LdapModification(Ldap.LdapModification.ADD, new Ldap.LdapAttribute("member", dn)));
+            });
+            try
+            {
+                // Like dave, a member of the domain local PDS-Local-Readers.
+                var domain = DomainMap.Instance.LocalForest.forestDomains[0];
+                var groups = domain.GetLocalGroupMembership(new PDS.WindowsIdentity(@"ADMPWD\night-ops"));
+                Assert.NotEmpty(groups);
+                Assert.Equal(domain.GetLocalGroupMembership(new PDS.WindowsIdentity(@"ADMPWD\dave")), groups);
+            }
+            finally
+            {
+                PdsFixture.Ldap(c => c.Delete(dn));
+            }
         }
 
         [ServiceContract(Namespace = "http://schemas.lanvetec.com/services/AdmPwdPDS", Name = "IClientReportingService")]
