@@ -162,8 +162,7 @@ namespace AdmPwd.PDS
                         // The matching rule OID in the filter walks membership transitively, so
                         // groups that contain the user through other groups also match. The DN's
                         // filter special characters are escaped (RFC 4515).
-                        searchRequest.Filter = string.Format(filterTemplate_LocalGroupsMemberOf,
-                            userdn.Replace("\\", "\\5c").Replace("*", "\\2a").Replace("(", "\\28").Replace(")", "\\29").Replace("\0", "\\00"));
+                        searchRequest.Filter = string.Format(filterTemplate_LocalGroupsMemberOf, DirectoryUtils.EscapeFilterValue(userdn));
                         searchRequest.Attributes.Add("objectSid");
                         
                         response = cn.SendRequest(searchRequest) as SearchResponse;

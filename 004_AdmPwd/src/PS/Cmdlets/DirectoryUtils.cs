@@ -280,6 +280,14 @@ namespace AdmPwd.Utils
         }
 
         /// <summary>
+        /// Escapes a value placed in an LDAP search filter (RFC 4515).
+        /// </summary>
+        public static string EscapeFilterValue(string value)
+        {
+            return value.Replace("\\", "\\5c").Replace("*", "\\2a").Replace("(", "\\28").Replace(")", "\\29").Replace("\0", "\\00");
+        }
+
+        /// <summary>
         /// Returns a list of OU matching given distinguished name
         /// </summary>
         /// <param name="identity">Destinguished name (from root of the tree) or a partial name</param>
@@ -317,8 +325,7 @@ namespace AdmPwd.Utils
                 }
                 else
                 {
-                    request.Filter = string.Format("(&(objectClass={0})(objectCategory={1})(ou={2}))", ObjectClass, ObjectCategory,
-                        identity.Replace("\\", "\\5c").Replace("*", "\\2a").Replace("(", "\\28").Replace(")", "\\29").Replace("\0", "\\00"));
+                    request.Filter = string.Format("(&(objectClass={0})(objectCategory={1})(ou={2}))", ObjectClass, ObjectCategory, EscapeFilterValue(identity));
                     request.Scope = SearchScope.Subtree;
                 }
 
