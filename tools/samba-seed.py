@@ -1,9 +1,9 @@
 #!/usr/bin/python3
 """Extends the schema of the DC started by tools/samba-dc.sh with the attributes and control access
-rights named in 004_AdmPwd/src/Utils/Constants.cs, and loads the seed data, once.
+rights named in AdmPwd/Utils/Constants.cs, and loads the seed data, once.
 
 Talks LDAP to ADMPWD_LDAP_SERVER as ADMPWD_LDAP_USER (tools/env.sh). Stored values use the formats
-of AdmPwd.Types.RawPasswordInfo and RawPasswordHistoryInfo (004_AdmPwd/src/Utils/RawPasswordInfo.cs):
+of AdmPwd.Types.RawPasswordInfo and RawPasswordHistoryInfo (AdmPwd/Types/RawPasswordInfo.cs):
 password "<keyId>:<ciphertext>", expiration as FILETIME, history "<validSince FILETIME>:<keyId>:<ciphertext>".
 """
 import base64, datetime, os, re, subprocess
@@ -15,7 +15,7 @@ from samba.dcerpc import security
 from samba.ndr import ndr_pack, ndr_unpack
 
 root = os.path.dirname(os.path.dirname(os.path.abspath(__file__)))
-with open(os.path.join(root, '004_AdmPwd/src/Utils/Constants.cs')) as f:
+with open(os.path.join(root, 'AdmPwd/Utils/Constants.cs')) as f:
     C = dict(re.findall(r'const string (\w+) = "([^"]*)"', f.read()))
 USER_CLASS = 'bf967aba-0de6-11d0-a285-00aa003049e2'
 USER_PASSWORD = 'PdsTest-User1'
