@@ -22,9 +22,9 @@ namespace AdmPwd.PDS.Logging
         /// keywords. Levels 4, 2 and 3 are the standard ETW informational, error and warning
         /// levels. The keyword value is long.MinValue, which sets only the top bit.
         /// </summary>
-        private static EventDescriptor CLIENT_ACTIVITY_SUCCESS = new EventDescriptor(System.Int32.Parse("1000"), System.Byte.Parse("0"), System.Byte.Parse("16"), System.Byte.Parse("4"), System.Byte.Parse("0"), System.Int32.Parse("1"), System.Int64.Parse("-9223372036854775808"));
-        private static EventDescriptor CLIENT_ACTIVITY_ERR = new EventDescriptor(System.Int32.Parse("1001"), System.Byte.Parse("0"), System.Byte.Parse("16"), System.Byte.Parse("2"), System.Byte.Parse("0"), System.Int32.Parse("1"), System.Int64.Parse("-9223372036854775808"));
-        private static EventDescriptor CLIENT_ACTIVITY_WARN = new EventDescriptor(System.Int32.Parse("1002"), System.Byte.Parse("0"), System.Byte.Parse("16"), System.Byte.Parse("3"), System.Byte.Parse("0"), System.Int32.Parse("1"), System.Int64.Parse("-9223372036854775808"));
+        private static EventDescriptor CLIENT_ACTIVITY_SUCCESS = new EventDescriptor(1000, 0, 16, 4, 0, 1, -9223372036854775808L);
+        private static EventDescriptor CLIENT_ACTIVITY_ERR = new EventDescriptor(1001, 0, 16, 2, 0, 1, -9223372036854775808L);
+        private static EventDescriptor CLIENT_ACTIVITY_WARN = new EventDescriptor(1002, 0, 16, 3, 0, 1, -9223372036854775808L);
         public static bool EventWrite_CLIENT_ACTIVITY_SUCCESS(string Computer, string IPAddress, string Operation, UInt32 StatusCode)
         {
             // When no session is listening, nothing is written and the method still returns true.
