@@ -13,8 +13,7 @@ namespace AdmPwd.PDS.Logging
 
         static CLIENT_ACTIVITY_PUBLISHER()
         {
-            const string eventGuidString = "813cbf1b-3664-450e-a757-eab680c97e54";
-            m_provider = new EventProviderVersionTwo(new Guid(eventGuidString));
+            m_provider = new EventProviderVersionTwo(new Guid("813cbf1b-3664-450e-a757-eab680c97e54"));
         }
 
         /// <summary>
