@@ -42,7 +42,7 @@ namespace AdmPwd.PDS
 
             using (LdapConnection cn = DirectoryUtils.GetLdapConnection(DnsName, ConnectionType.LDAP))
             {
-                string passwordUpdateThreshhold;
+                string passwordUpdateThreshold;
                 SearchRequest searchRequest;
                 PageResultRequestControl pageRequest;
                 bool morePages;
@@ -54,7 +54,7 @@ namespace AdmPwd.PDS
                 threshold = threshold.AddDays((double)(0 - StaleComputerThreshold));
                 // pwdLastSet is stored as a FILETIME, so the cut-off is turned into the same form
                 // as a decimal string for the comparison below.
-                passwordUpdateThreshhold = threshold.ToFileTimeUtc().ToString();
+                passwordUpdateThreshold = threshold.ToFileTimeUtc().ToString();
 
                 searchRequest = new SearchRequest();
                 // The filter needs the password attribute to be present, so only computers that
@@ -102,7 +102,7 @@ namespace AdmPwd.PDS
                         // An entry without pwdLastSet still adds to the total but never counts as
                         // managed. The value is compared to the cut-off as text, ignoring case.
                         if (entry.Attributes["pwdlastset"] != null &&
-                            string.Compare(entry.Attributes["pwdlastset"].GetValues(typeof(string))[0] as string, passwordUpdateThreshhold, true) > 0)
+                            string.Compare(entry.Attributes["pwdlastset"].GetValues(typeof(string))[0] as string, passwordUpdateThreshold, true) > 0)
                             ++managedMachines;
                     }
                 }
