@@ -45,7 +45,7 @@ namespace AdmPwd.PDS
                 string passwordUpdateThreshold;
                 SearchRequest searchRequest;
                 PageResultRequestControl pageRequest;
-                bool morePages;
+                bool lastPage;
 
                 // The staleness cut-off is StaleComputerThreshold days before now. With 60, a
                 // search run at noon counts only computers whose pwdLastSet is later than noon 60
@@ -76,10 +76,10 @@ namespace AdmPwd.PDS
                 pageRequest = new PageResultRequestControl(pageSize);
                 searchRequest.Controls.Add(pageRequest);
 
-                morePages = false;
-                // In this loop, morePages becomes true once the last page has arrived, and that is
+                lastPage = false;
+                // In this loop, lastPage becomes true once the last page has arrived, and that is
                 // what ends the loop.
-                while (!morePages)
+                while (!lastPage)
                 {
                     SearchResponse response = cn.SendRequest(searchRequest) as SearchResponse;
                     PageResultResponseControl pageResponse = response.Controls.Where(x => (x is PageResultResponseControl)).FirstOrDefault() as PageResultResponseControl;
@@ -91,7 +91,7 @@ namespace AdmPwd.PDS
                     // An empty cookie marks the last page. Otherwise the cookie is handed back
                     // unchanged to fetch the next page.
                     if (pageResponse.Cookie.Length == 0)
-                        morePages = true;
+                        lastPage = true;
                     else
                         pageRequest.Cookie = pageResponse.Cookie;
 
