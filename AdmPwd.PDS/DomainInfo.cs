@@ -205,7 +205,7 @@ namespace AdmPwd.PDS
                 Guid schemaGuid;
                 // An ACE whose object type is the empty GUID applies to the whole object rather
                 // than to one right or class.
-                Guid allGuid = new Guid("00000000-0000-0000-0000-000000000000");
+                Guid allGuid = Guid.Empty;
                 schemaGuid = Guid.Parse(Constants.ComputerSchemaGuid);
 
                 switch (permission)
@@ -326,7 +326,7 @@ namespace AdmPwd.PDS
 
                 Guid permissionGUIDFilter;
                 Guid schemaGuid;
-                Guid allGuid = new Guid("00000000-0000-0000-0000-000000000000");
+                Guid allGuid = Guid.Empty;
                 schemaGuid = Guid.Parse(Constants.ComputerSchemaGuid);
 
                 switch (permission)
