@@ -51,7 +51,7 @@ namespace AdmPwd.PDS
                 // search run at noon counts only computers whose pwdLastSet is later than noon 60
                 // days earlier.
                 DateTime threshold = DateTime.Now;
-                threshold = threshold.AddDays((double)(0 - StaleComputerThreshold));
+                threshold = threshold.AddDays(-StaleComputerThreshold);
                 // pwdLastSet is stored as a FILETIME, so the cut-off is turned into the same form
                 // as a decimal string for the comparison below.
                 passwordUpdateThreshold = threshold.ToFileTimeUtc().ToString();
