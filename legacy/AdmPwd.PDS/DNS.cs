@@ -128,7 +128,7 @@ namespace AdmPwd.PDS
                 record.hdr.pNext = IntPtr.Zero;
                 record.hdr.pName = Marshal.StringToHGlobalAuto(recordName);
                 // 33 equals DNS_TYPE_SRV in QueryTypes.
-                record.hdr.wType = 33;
+                record.hdr.wType = (ushort)QueryTypes.DNS_TYPE_SRV;
                 // The data length covers only the SRV part, not the header.
                 record.hdr.wDataLength = (ushort)Marshal.SizeOf<_SRVRECORD>(record.srv);
                 record.hdr.flags = 0;
