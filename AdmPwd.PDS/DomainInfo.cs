@@ -42,19 +42,19 @@ namespace AdmPwd.PDS
 
             using (LdapConnection cn = DirectoryUtils.GetLdapConnection(DnsName, ConnectionType.LDAP))
             {
-                string passwordUpdateThreshhold;
+                string passwordUpdateThreshold;
                 SearchRequest searchRequest;
                 PageResultRequestControl pageRequest;
-                bool morePages;
+                bool lastPage;
 
                 // The staleness cut-off is StaleComputerThreshold days before now. With 60, a
                 // search run at noon counts only computers whose pwdLastSet is later than noon 60
                 // days earlier.
                 DateTime threshold = DateTime.Now;
-                threshold = threshold.AddDays((double)(0 - StaleComputerThreshold));
+                threshold = threshold.AddDays(-StaleComputerThreshold);
                 // pwdLastSet is stored as a FILETIME, so the cut-off is turned into the same form
                 // as a decimal string for the comparison below.
-                passwordUpdateThreshhold = threshold.ToFileTimeUtc().ToString();
+                passwordUpdateThreshold = threshold.ToFileTimeUtc().ToString();
 
                 searchRequest = new SearchRequest();
                 // The filter needs the password attribute to be present, so only computers that
@@ -76,10 +76,10 @@ namespace AdmPwd.PDS
                 pageRequest = new PageResultRequestControl(pageSize);
                 searchRequest.Controls.Add(pageRequest);
 
-                morePages = false;
-                // In this loop, morePages becomes true once the last page has arrived, and that is
+                lastPage = false;
+                // In this loop, lastPage becomes true once the last page has arrived, and that is
                 // what ends the loop.
-                while (!morePages)
+                while (!lastPage)
                 {
                     SearchResponse response = cn.SendRequest(searchRequest) as SearchResponse;
                     PageResultResponseControl pageResponse = response.Controls.Where(x => (x is PageResultResponseControl)).FirstOrDefault() as PageResultResponseControl;
@@ -91,7 +91,7 @@ namespace AdmPwd.PDS
                     // An empty cookie marks the last page. Otherwise the cookie is handed back
                     // unchanged to fetch the next page.
                     if (pageResponse.Cookie.Length == 0)
-                        morePages = true;
+                        lastPage = true;
                     else
                         pageRequest.Cookie = pageResponse.Cookie;
 
@@ -102,7 +102,7 @@ namespace AdmPwd.PDS
                         // An entry without pwdLastSet still adds to the total but never counts as
                         // managed. The value is compared to the cut-off as text, ignoring case.
                         if (entry.Attributes["pwdlastset"] != null &&
-                            string.Compare(entry.Attributes["pwdlastset"].GetValues(typeof(string))[0] as string, passwordUpdateThreshhold, true) > 0)
+                            string.Compare(entry.Attributes["pwdlastset"].GetValues(typeof(string))[0] as string, passwordUpdateThreshold, true) > 0)
                             ++managedMachines;
                     }
                 }
@@ -205,7 +205,7 @@ namespace AdmPwd.PDS
                 Guid schemaGuid;
                 // An ACE whose object type is the empty GUID applies to the whole object rather
                 // than to one right or class.
-                Guid allGuid = new Guid("00000000-0000-0000-0000-000000000000");
+                Guid allGuid = Guid.Empty;
                 schemaGuid = Guid.Parse(Constants.ComputerSchemaGuid);
 
                 switch (permission)
@@ -326,7 +326,7 @@ namespace AdmPwd.PDS
 
                 Guid permissionGUIDFilter;
                 Guid schemaGuid;
-                Guid allGuid = new Guid("00000000-0000-0000-0000-000000000000");
+                Guid allGuid = Guid.Empty;
                 schemaGuid = Guid.Parse(Constants.ComputerSchemaGuid);
 
                 switch (permission)
