@@ -127,7 +127,6 @@ namespace AdmPwd.PDS
                 }
                 record.hdr.pNext = IntPtr.Zero;
                 record.hdr.pName = Marshal.StringToHGlobalAuto(recordName);
-                // 33 equals DNS_TYPE_SRV in QueryTypes.
                 record.hdr.wType = (ushort)QueryTypes.DNS_TYPE_SRV;
                 // The data length covers only the SRV part, not the header.
                 record.hdr.wDataLength = (ushort)Marshal.SizeOf<_SRVRECORD>(record.srv);
