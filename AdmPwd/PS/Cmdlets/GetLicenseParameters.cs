@@ -85,7 +85,7 @@ namespace AdmPwd.PS.Cmdlets
     /// Same lookup and not-found rule, returning access control parameters.
     /// </summary>
     [Cmdlet(VerbsCommon.Get, "AdmPwdPdsAccessControlParameters")]
-    public class GetAccessControParameters : PSCmdlet
+    public class GetAccessControlParameters : PSCmdlet
     {
         [Parameter(Mandatory = true,
             ValueFromPipeline = true,
