@@ -59,10 +59,10 @@ namespace AdmPwd.PS.Cmdlets
                 // fSMORoleOwner names the NTDS Settings child object. Dropping the first 17
                 // characters of that prefix leaves the server object DN. This relies on the exact
                 // "CN=NTDS Settings," casing and length.
-                var ldsaDn = (response.Entries[0].Attributes["fSMORoleOwner"].GetValues(typeof(string))[0] as string).Substring("CN=NTDS Settings,".Length);
+                var serverDn = (response.Entries[0].Attributes["fSMORoleOwner"].GetValues(typeof(string))[0] as string).Substring("CN=NTDS Settings,".Length);
 
                 request = new SearchRequest();
-                request.DistinguishedName = ldsaDn;
+                request.DistinguishedName = serverDn;
                 request.Scope = SearchScope.Base;
                 request.Attributes.Add("dNSHostName");
                 response = (SearchResponse)conn.SendRequest(request);
