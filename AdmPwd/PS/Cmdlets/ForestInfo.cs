@@ -87,11 +87,11 @@ namespace AdmPwd.PS.Cmdlets
         {
             if (obj == null)
                 return false;
-            ForestInfo objAsPart = obj as ForestInfo;
-            if (objAsPart == null)
+            ForestInfo otherForest = obj as ForestInfo;
+            if (otherForest == null)
                 return false;
             else
-                return Equals(objAsPart);
+                return Equals(otherForest);
         }
 
         public override int GetHashCode()
