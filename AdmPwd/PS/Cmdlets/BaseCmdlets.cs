@@ -68,9 +68,9 @@ namespace AdmPwd.PS.Cmdlets
 
             if (Pds != null)
             {
-                foreach(var mag in AdmPwd.PDSUtils.PdsWrapper.GetManagedAccountsContainer(this.Pds))
+                foreach(var container in AdmPwd.PDSUtils.PdsWrapper.GetManagedAccountsContainer(this.Pds))
                 {
-                    WriteObject(mag);
+                    WriteObject(container);
                 }
             }
             else
