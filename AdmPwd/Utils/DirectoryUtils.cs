@@ -383,11 +383,11 @@ namespace AdmPwd.Utils
                 {
                     foreach (string attr in entry.Attributes.AttributeNames)
                     {
-                        if (string.Compare(attr as string, "cn", true) == 0)
+                        if (string.Compare(attr, "cn", true) == 0)
                         {
                             o.Name = entry.Attributes[attr].GetValues(typeof(string))[0] as string;
                         }
-                        else if(string.Compare(attr as string, Constants.PasswordHistoryAttributeName, true) == 0)
+                        else if(string.Compare(attr, Constants.PasswordHistoryAttributeName, true) == 0)
                         {
                             // Entries come back sorted by RawPasswordHistoryInfo's own ordering.
                             // The keep loop assumes that ordering puts the entries to keep first.

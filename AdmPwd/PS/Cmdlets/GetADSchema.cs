@@ -49,7 +49,7 @@ namespace AdmPwd.PS.Cmdlets
                         {
                             // Attribute names come back lower-cased from the server, so the
                             // comparison is case-sensitive against "schemaidguid".
-                            if ((string)attrID == "schemaidguid")
+                            if (attrID == "schemaidguid")
                             {
                                 var bytes = entry.Attributes[attrID].GetValues(typeof(byte[]))[0] as byte[];
                                 obj.SchemaIDGuid = new Guid(bytes);
