@@ -223,7 +223,7 @@ namespace AdmPwd.Utils
             // ShowDeleted lets the request reach deleted objects as well.
             request.Controls.Add(new ShowDeletedControl());
 
-            var response = (ModifyResponse)conn.SendRequest(request);
+            conn.SendRequest(request);
         }
 
         /// <summary>
@@ -409,7 +409,7 @@ namespace AdmPwd.Utils
                 // Replace writes the whole kept list at once. An empty list removes the attribute
                 // entirely.
                 var modRequest = new ModifyRequest(objectDN, DirectoryAttributeOperation.Replace, Constants.PasswordHistoryAttributeName, historyToKeep.ToArray());
-                var response = conn.SendRequest(modRequest);
+                conn.SendRequest(modRequest);
 
                 o.PasswordsPreserved = (uint)historyToKeep.Count;
                 // Removed is the total read minus the total kept, so it can never underflow.
