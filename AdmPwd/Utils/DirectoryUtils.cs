@@ -274,8 +274,7 @@ namespace AdmPwd.Utils
                 request.Controls.Add(dnControl);
 
                 var response = (SearchResponse)conn.SendRequest(request);
-                var dn = (response.Entries[0].Attributes["defaultNamingContext"].GetValues(typeof(string))[0] as string).Split(';')[2];
-                return dn;
+                return (response.Entries[0].Attributes["defaultNamingContext"].GetValues(typeof(string))[0] as string).Split(';')[2];
             }
         }
 
@@ -563,8 +562,7 @@ namespace AdmPwd.Utils
             // A null rawData array makes this throw.
             foreach(var raw in rawData)
             {
-                var rph = new RawPasswordHistoryInfo(raw);
-                history.Add(rph);
+                history.Add(new RawPasswordHistoryInfo(raw));
             }
             history.Sort();
             return history;
