@@ -293,7 +293,7 @@ namespace AdmPwd.Utils
         /// <returns></returns>
         public static List<ObjectInfo> GetOU(string identity, string forestDnsName)
         {
-            const string RDN = "ou=";
+            const string OrganizationalUnitRDN = "ou=";
             const string DomainRDN = "dc=";
             const string CommonRDN = "cn=";
             const string ObjectClass = "organizationalUnit";
@@ -312,7 +312,7 @@ namespace AdmPwd.Utils
                 // Input that starts with ou=, cn= or dc= is taken as a full DN and read directly.
                 // Anything else is matched as an OU name across the subtree, with the filter's
                 // special characters escaped (RFC 4515).
-                if (identity.StartsWith(RDN, StringComparison.CurrentCultureIgnoreCase) || 
+                if (identity.StartsWith(OrganizationalUnitRDN, StringComparison.CurrentCultureIgnoreCase) || 
                     identity.StartsWith(CommonRDN, StringComparison.CurrentCultureIgnoreCase) ||
                     identity.StartsWith(DomainRDN, StringComparison.CurrentCultureIgnoreCase))
                 {
