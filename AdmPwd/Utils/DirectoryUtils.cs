@@ -223,7 +223,7 @@ namespace AdmPwd.Utils
             // ShowDeleted lets the request reach deleted objects as well.
             request.Controls.Add(new ShowDeletedControl());
 
-            var response = (ModifyResponse)conn.SendRequest(request);
+            conn.SendRequest(request);
         }
 
         /// <summary>
@@ -274,8 +274,7 @@ namespace AdmPwd.Utils
                 request.Controls.Add(dnControl);
 
                 var response = (SearchResponse)conn.SendRequest(request);
-                var dn = (response.Entries[0].Attributes["defaultNamingContext"].GetValues(typeof(string))[0] as string).Split(';')[2];
-                return dn;
+                return (response.Entries[0].Attributes["defaultNamingContext"].GetValues(typeof(string))[0] as string).Split(';')[2];
             }
         }
 
@@ -294,7 +293,7 @@ namespace AdmPwd.Utils
         /// <returns></returns>
         public static List<ObjectInfo> GetOU(string identity, string forestDnsName)
         {
-            const string RDN = "ou=";
+            const string OrganizationalUnitRDN = "ou=";
             const string DomainRDN = "dc=";
             const string CommonRDN = "cn=";
             const string ObjectClass = "organizationalUnit";
@@ -313,7 +312,7 @@ namespace AdmPwd.Utils
                 // Input that starts with ou=, cn= or dc= is taken as a full DN and read directly.
                 // Anything else is matched as an OU name across the subtree, with the filter's
                 // special characters escaped (RFC 4515).
-                if (identity.StartsWith(RDN, StringComparison.CurrentCultureIgnoreCase) || 
+                if (identity.StartsWith(OrganizationalUnitRDN, StringComparison.CurrentCultureIgnoreCase) || 
                     identity.StartsWith(CommonRDN, StringComparison.CurrentCultureIgnoreCase) ||
                     identity.StartsWith(DomainRDN, StringComparison.CurrentCultureIgnoreCase))
                 {
@@ -383,11 +382,11 @@ namespace AdmPwd.Utils
                 {
                     foreach (string attr in entry.Attributes.AttributeNames)
                     {
-                        if (string.Compare(attr as string, "cn", true) == 0)
+                        if (string.Compare(attr, "cn", true) == 0)
                         {
                             o.Name = entry.Attributes[attr].GetValues(typeof(string))[0] as string;
                         }
-                        else if(string.Compare(attr as string, Constants.PasswordHistoryAttributeName, true) == 0)
+                        else if(string.Compare(attr, Constants.PasswordHistoryAttributeName, true) == 0)
                         {
                             // Entries come back sorted by RawPasswordHistoryInfo's own ordering.
                             // The keep loop assumes that ordering puts the entries to keep first.
@@ -409,7 +408,7 @@ namespace AdmPwd.Utils
                 // Replace writes the whole kept list at once. An empty list removes the attribute
                 // entirely.
                 var modRequest = new ModifyRequest(objectDN, DirectoryAttributeOperation.Replace, Constants.PasswordHistoryAttributeName, historyToKeep.ToArray());
-                var response = conn.SendRequest(modRequest);
+                conn.SendRequest(modRequest);
 
                 o.PasswordsPreserved = (uint)historyToKeep.Count;
                 // Removed is the total read minus the total kept, so it can never underflow.
@@ -563,8 +562,7 @@ namespace AdmPwd.Utils
             // A null rawData array makes this throw.
             foreach(var raw in rawData)
             {
-                var rph = new RawPasswordHistoryInfo(raw);
-                history.Add(rph);
+                history.Add(new RawPasswordHistoryInfo(raw));
             }
             history.Sort();
             return history;
