@@ -171,11 +171,11 @@ namespace AdmPwd.PDSUtils
 			pdsList.Sort();
 			if (PreferLocalPDS)
 			{
-				var comnputerFQDN = AutodiscoverClient.GetComputerDnsName();
+				var computerFQDN = AutodiscoverClient.GetComputerDnsName();
 
 				// Locate localhost
 				int idx = pdsList.FindIndex(
-					x => String.Compare(x.Host, comnputerFQDN, StringComparison.CurrentCultureIgnoreCase) == 0
+					x => String.Compare(x.Host, computerFQDN, StringComparison.CurrentCultureIgnoreCase) == 0
 					);
 				// Index 0 already means first place, and -1 means no match; either way the list is
 				// left unchanged.
