@@ -181,9 +181,9 @@ namespace AdmPwd.PDSUtils
 				// left unchanged.
 				if (idx > 0)
 				{
-					PdsEndpoint lep = pdsList[idx];
+					PdsEndpoint localEndpoint = pdsList[idx];
 					pdsList.RemoveAt(idx);
-					pdsList.Insert(0, lep);
+					pdsList.Insert(0, localEndpoint);
 				}
 
 			}
