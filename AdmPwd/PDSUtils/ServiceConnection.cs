@@ -54,7 +54,7 @@ namespace AdmPwd.PDSUtils
       {
         //creates new client
 
-        var cl = (AdmPwdPdsClient)null;
+        AdmPwdPdsClient cl = null;
 
         // An empty list throws at once, without trying to re-discover.
         if (_endpoints.Count > 0 )
