@@ -68,10 +68,10 @@ namespace AdmPwd.PDSUtils
 		/// is missing; both cases fall back to defaultValue. A stored value of a different type
 		/// makes the cast throw InvalidCastException.
 		/// </summary>
-		protected T GetValue<T>(string registryKeyPath, string value, T defaultValue = default(T))
+		protected T GetValue<T>(string registryKeyPath, string valueName, T defaultValue = default(T))
 		{
 			T result = default(T);
-			object obj =  Registry.GetValue(registryKeyPath, value, defaultValue);
+			object obj =  Registry.GetValue(registryKeyPath, valueName, defaultValue);
 			if (obj != null)
 			{
 				result = (T)obj;
