@@ -657,8 +657,6 @@ namespace AdmPwd.PDSUtils
             {
                 // The user-facing identity type is cast straight to the proxy enum by numeric
                 // value; the two enumerations must keep the same underlying numbers.
-                PdsProxy.IdentityType t = (PdsProxy.IdentityType) Type;
-
                 GetPasswordRequest request =
                     new GetPasswordRequest()
                     {
@@ -666,7 +664,7 @@ namespace AdmPwd.PDSUtils
                         IncludePasswordHistory = IncludePasswordHistory,
                         IsDeleted = IsDeleted,
                         ForestDnsName = ForestName,
-                        Type = t
+                        Type = (PdsProxy.IdentityType)Type
                     };
 
                 try
@@ -721,8 +719,6 @@ namespace AdmPwd.PDSUtils
         {
             using (AdmPwdPdsClient p = ServiceConnection.Instance.Client)
             {
-                PdsProxy.IdentityType t = (PdsProxy.IdentityType)Type;
-
                 GetPasswordRequest request =
                     new GetPasswordRequest()
                     {
@@ -730,7 +726,7 @@ namespace AdmPwd.PDSUtils
                         IncludePasswordHistory = IncludePasswordHistory,
                         IsDeleted = IsDeleted,
                         ForestDnsName = ForestName,
-                        Type = t
+                        Type = (PdsProxy.IdentityType)Type
                     };
 
                 try
