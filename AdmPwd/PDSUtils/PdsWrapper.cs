@@ -903,16 +903,16 @@ namespace AdmPwd.PDSUtils
                     };
 
                 GetUserPermissionsResponse response = p.GetUserPermissions(request);
-                UserPermissionStats entry = new UserPermissionStats() { UserName = response.User };
+                UserPermissionStats stats = new UserPermissionStats() { UserName = response.User };
 
                 // Permissions keep the order the service returns; a null Permissions collection
                 // would throw.
                 foreach (PermissionStatsEntry e in response.Permissions)
                 {
-                    entry.Permissions.Add(new PermissionEntry(e.AccessType, e.PermissionType, e.Identity));
+                    stats.Permissions.Add(new PermissionEntry(e.AccessType, e.PermissionType, e.Identity));
                 }
 
-                return entry;
+                return stats;
             }
         }
 
