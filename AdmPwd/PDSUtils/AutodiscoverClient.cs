@@ -171,19 +171,19 @@ namespace AdmPwd.PDSUtils
 			pdsList.Sort();
 			if (PreferLocalPDS)
 			{
-				var comnputerFQDN = AutodiscoverClient.GetComputerDnsName();
+				var computerFQDN = AutodiscoverClient.GetComputerDnsName();
 
 				// Locate localhost
 				int idx = pdsList.FindIndex(
-					x => String.Compare(x.Host, comnputerFQDN, StringComparison.CurrentCultureIgnoreCase) == 0
+					x => String.Compare(x.Host, computerFQDN, StringComparison.CurrentCultureIgnoreCase) == 0
 					);
 				// Index 0 already means first place, and -1 means no match; either way the list is
 				// left unchanged.
 				if (idx > 0)
 				{
-					PdsEndpoint lep = pdsList[idx];
+					PdsEndpoint localEndpoint = pdsList[idx];
 					pdsList.RemoveAt(idx);
-					pdsList.Insert(0, lep);
+					pdsList.Insert(0, localEndpoint);
 				}
 
 			}
