@@ -40,7 +40,6 @@ namespace AdmPwd.PS.Cmdlets
 
             using (var conn = DirectoryUtils.GetLdapConnection(forestDnsName, ConnectionType.LDAP))
             {
-                // Step 1:
                 // Retrieve Configuration Naming Context
                 var request = new SearchRequest();
                 request.Attributes.AddRange(attrsToReturn);
