@@ -20,7 +20,7 @@ namespace AdmPwd.PDS
     public class AdmPwdPds: IAdmPwdPds
     {
         protected KeyStore.IKeyStore keyStore = KeyStore.KeyStoreProvider.Instance;
-        protected Config.PDSConfigurationManager pdsConfigurationManger = Config.PDSConfigurationManager.Instance;
+        protected Config.PDSConfigurationManager pdsConfigurationManager = Config.PDSConfigurationManager.Instance;
 
         public AdmPwdPds()
         {
@@ -114,7 +114,7 @@ namespace AdmPwd.PDS
                 ValidateForest(rq.ForestDnsName);
                 var results = AdmPwd.Utils.DirectoryUtils.GetComputerDN(rq.ForestDnsName, rq.ComputerName);
                 ValidateComputer(rq.ComputerName, results);
-                if (!map.GetDomainForDN(results[0]).HasPermissionOnADObject(ADRightType.ResetPasswordPermission, results[0], identity, pdsConfigurationManger.ConfigPDS.AccessControl))
+                if (!map.GetDomainForDN(results[0]).HasPermissionOnADObject(ADRightType.ResetPasswordPermission, results[0], identity, pdsConfigurationManager.ConfigPDS.AccessControl))
                 {
                     var fault = new ServiceFault { IssueCode = IssueType.AccessDenied, Issue = "Access denied", Details = rq.ComputerName };
                     throw new FaultException<ServiceFault>(fault, new FaultReason(fault.Issue));
@@ -159,7 +159,7 @@ namespace AdmPwd.PDS
                     results = AdmPwd.Utils.DirectoryUtils.GetDeletedComputerDN(rq.ForestDnsName, rq.ComputerName);
 
                 ValidateComputer(rq.ComputerName, results, rq.ComputerIsDeleted);
-                if ( ! map.GetDomainForDN(results[0]).HasPermissionOnADObject(ADRightType.ReadPasswordPermission, results[0], identity, pdsConfigurationManger.ConfigPDS.AccessControl))
+                if ( ! map.GetDomainForDN(results[0]).HasPermissionOnADObject(ADRightType.ReadPasswordPermission, results[0], identity, pdsConfigurationManager.ConfigPDS.AccessControl))
                 {
                     var fault = new ServiceFault { IssueCode = IssueType.AccessDenied, Issue = "Access denied", Details = rq.ComputerName };
                     throw new FaultException<ServiceFault>(fault, new FaultReason(fault.Issue));
@@ -279,7 +279,7 @@ namespace AdmPwd.PDS
             try
             { 
                 var principal = new WindowsPrincipal(OperationContext.Current.ServiceSecurityContext.WindowsIdentity);
-                rs.IsPDSAdmin = principal.IsInRole(pdsConfigurationManger.ConfigPDS.PDSAdmin.Role);
+                rs.IsPDSAdmin = principal.IsInRole(pdsConfigurationManager.ConfigPDS.PDSAdmin.Role);
             }
             catch (Exception e)
             {
@@ -369,7 +369,7 @@ namespace AdmPwd.PDS
             GetKeyAdminsRoleNameResponse rs = new GetKeyAdminsRoleNameResponse();
             try
             {
-                rs.KeyAdminRoleName = pdsConfigurationManger.ConfigPDS.PDSAdmin.Role;
+                rs.KeyAdminRoleName = pdsConfigurationManager.ConfigPDS.PDSAdmin.Role;
             }
             catch (Exception e)
             {
@@ -400,9 +400,9 @@ namespace AdmPwd.PDS
                     ADRightType.ReadPasswordPermission,
                     resultsCmp[0],
                     identity,
-                    pdsConfigurationManger.ConfigPDS.AccessControl.HonorFullControlPermission,
-                    pdsConfigurationManger.ConfigPDS.AccessControl.HonorAllExtendedRightsPermission,
-                    pdsConfigurationManger.ConfigPDS.AccessControl.HonorLocalGroupsFromRemoteComputerDomain);
+                    pdsConfigurationManager.ConfigPDS.AccessControl.HonorFullControlPermission,
+                    pdsConfigurationManager.ConfigPDS.AccessControl.HonorAllExtendedRightsPermission,
+                    pdsConfigurationManager.ConfigPDS.AccessControl.HonorLocalGroupsFromRemoteComputerDomain);
                 rs.User = identity.Name;
                 foreach (var en in userPermStats.Permissions)
                 {
@@ -478,7 +478,7 @@ namespace AdmPwd.PDS
 
                 List<string> results = AdmPwd.Utils.DirectoryUtils.GetAccountDN(rq.ForestDnsName, rq.AccountName);
                 ValidateAccount(rq.AccountName, results);
-                if (!map.GetDomainForDN(results[0]).HasPermissionOnADObject(ADRightType.ReadPasswordPermission, results[0], identity, pdsConfigurationManger.ConfigPDS.AccessControl))
+                if (!map.GetDomainForDN(results[0]).HasPermissionOnADObject(ADRightType.ReadPasswordPermission, results[0], identity, pdsConfigurationManager.ConfigPDS.AccessControl))
                 {
                     var fault = new ServiceFault { IssueCode = IssueType.AccessDenied, Issue = "Access denied", Details = rq.AccountName };
                     throw new FaultException<ServiceFault>(fault, new FaultReason(fault.Issue));
@@ -568,7 +568,7 @@ namespace AdmPwd.PDS
                 ValidateForest(rq.ForestDnsName);
                 var results = AdmPwd.Utils.DirectoryUtils.GetAccountDN(rq.ForestDnsName, rq.AccountName);
                 ValidateAccount(rq.AccountName, results);
-                if (!map.GetDomainForDN(results[0]).HasPermissionOnADObject(ADRightType.ResetPasswordPermission, results[0], identity, pdsConfigurationManger.ConfigPDS.AccessControl))
+                if (!map.GetDomainForDN(results[0]).HasPermissionOnADObject(ADRightType.ResetPasswordPermission, results[0], identity, pdsConfigurationManager.ConfigPDS.AccessControl))
                 {
                     var fault = new ServiceFault { IssueCode = IssueType.AccessDenied, Issue = "Access denied", Details = rq.AccountName };
                     throw new FaultException<ServiceFault>(fault, new FaultReason(fault.Issue));
@@ -639,7 +639,7 @@ namespace AdmPwd.PDS
                 throw new UnauthorizedAccessException("Access denied");
 
             if (rq.isReturnCredentials)
-                list = pdsConfigurationManger.ConfigPDS.SupportedForests.Select(
+                list = pdsConfigurationManager.ConfigPDS.SupportedForests.Select(
                      f => new SupportedForrest()
                      {
                          ForestName = f.DnsName,
@@ -648,7 +648,7 @@ namespace AdmPwd.PDS
                          KeyId = f.KeyId
                      }).ToList<SupportedForrest>();
             else
-                list = pdsConfigurationManger.ConfigPDS.SupportedForests.Select(
+                list = pdsConfigurationManager.ConfigPDS.SupportedForests.Select(
                     f => new SupportedForrest()
                     {
                         ForestName = f.DnsName
@@ -679,7 +679,7 @@ namespace AdmPwd.PDS
                     var keyStore = KeyStoreProvider.Instance;
                     uint keyId = rq.UpsertForest.KeyId.Value;
                     var encPassword = keyStore.Encrypt(ref keyId, rq.UpsertForest.Password);
-                    pdsConfigurationManger.ConfigPDS.UpsertForest(new SupportedForest
+                    pdsConfigurationManager.ConfigPDS.UpsertForest(new SupportedForest
                     {
                         ForestName = rq.UpsertForest.ForestName,
                         User = rq.UpsertForest.User,
@@ -692,7 +692,7 @@ namespace AdmPwd.PDS
                 }
                 else
                 {
-                    pdsConfigurationManger.ConfigPDS.UpsertForest(new SupportedForest
+                    pdsConfigurationManager.ConfigPDS.UpsertForest(new SupportedForest
                     {
                         ForestName = rq.UpsertForest.ForestName
                     });
@@ -700,7 +700,7 @@ namespace AdmPwd.PDS
                     rs.Forest.User = string.Empty;
                     rs.Forest.KeyId = null;
                 }
-                pdsConfigurationManger.ConfigManager.Save();
+                pdsConfigurationManager.ConfigManager.Save();
                 EVENTLOG_PUBLISHER.EventWrite_EVENT_SET_SUPPFOREST(rq.UpsertForest.ForestName, rs.Forest.User);
             }
             catch (Exception e)
