@@ -342,11 +342,11 @@ namespace AdmPwd.PDS
                                 // Encryption happens outside the inner try, so an encryption
                                 // failure falls to the container-level catch and ends processing
                                 // of the remaining accounts in that container.
-                                string eaf = keyStore.Encrypt(ref id, pwd);
+                                string encryptedPassword = keyStore.Encrypt(ref id, pwd);
 
                                 try
                                 {
-                                    DirectoryUtils.SetManagedAccountPassword(account, id, pwd, eaf, domain,
+                                    DirectoryUtils.SetManagedAccountPassword(account, id, pwd, encryptedPassword, domain,
                                         DateTime.Now.AddMinutes(cntnr.PasswordAge), cntnr.PasswordHistory);
 
                                     EVENTLOG_PUBLISHER.EventWrite_EVENT_MA_PASSWORD_UPDATED(account);
