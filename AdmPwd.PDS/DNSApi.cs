@@ -164,7 +164,7 @@ namespace AdmPwd.PDS
     /// <param name="unregister">Optional flag that indicates to remove the SRV record from DNS.</param>
     public static void RegisterAutodiscoverData(string hostName, string domainName, UInt16 port, UInt16 priority, UInt16 weight, UInt32 ttl, bool unregister = false)
     {
-      string twrRecord = prefix + domainName;
+      string recordName = prefix + domainName;
       // The SRV target is always this machine's fully qualified name; the hostName argument is
       // only logged.
       string pdsDnsName = GetComputerDnsName();
@@ -186,9 +186,9 @@ namespace AdmPwd.PDS
           throw new Win32Exception(retStatus);
         }
 
-        // Populate SRV record TWR value
+        // Populate SRV record values
         record.hdr.pNext = IntPtr.Zero;
-        record.hdr.pName = Marshal.StringToHGlobalAuto(twrRecord);
+        record.hdr.pName = Marshal.StringToHGlobalAuto(recordName);
         record.hdr.wType = (ushort)QueryTypes.DNS_TYPE_SRV;
         // The data length covers only the SRV part, not the header.
         record.hdr.wDataLength = (ushort)Marshal.SizeOf(typeof(_SRVRECORD));
@@ -226,22 +226,22 @@ namespace AdmPwd.PDS
 
         if (!unregister)
         {
-          Logging.EVENTLOG_PUBLISHER.EventWrite_EVENT_SRV_RECORD_UPDATED(twrRecord);
+          Logging.EVENTLOG_PUBLISHER.EventWrite_EVENT_SRV_RECORD_UPDATED(recordName);
         }
         else
         {
-          Logging.EVENTLOG_PUBLISHER.EventWrite_EVENT_SRV_RECORD_REMOVED(twrRecord);
+          Logging.EVENTLOG_PUBLISHER.EventWrite_EVENT_SRV_RECORD_REMOVED(recordName);
         }
       }
       catch (Exception ex)
       {
         if (!unregister)
         {
-          Logging.EVENTLOG_PUBLISHER.EventWrite_EVENT_ERR_SRV_RECORD_UPDATE(twrRecord, ex.Message);
+          Logging.EVENTLOG_PUBLISHER.EventWrite_EVENT_ERR_SRV_RECORD_UPDATE(recordName, ex.Message);
         }
         else
         {
-          Logging.EVENTLOG_PUBLISHER.EventWrite_EVENT_ERR_SRV_RECORD_REMOVE(twrRecord, ex.Message);
+          Logging.EVENTLOG_PUBLISHER.EventWrite_EVENT_ERR_SRV_RECORD_REMOVE(recordName, ex.Message);
         }
       }
       finally
