@@ -83,9 +83,9 @@ namespace AdmPwd.PDS
                 rootDomainResponse = (SearchResponse)connection.SendRequest(rootDomainEntryRequest);
                 // The schema's role owner is the NTDS Settings object under the server. Stripping
                 // that prefix leaves the server DN, which holds dNSHostName.
-                string schemaDN = ((string)rootDomainResponse.Entries[0].Attributes["fSMORoleOwner"].GetValues(typeof(string))[0]).Substring("CN=NTDS Settings,".Length);
+                string schemaMaster = ((string)rootDomainResponse.Entries[0].Attributes["fSMORoleOwner"].GetValues(typeof(string))[0]).Substring("CN=NTDS Settings,".Length);
                 rootDomainEntryRequest = new SearchRequest();
-                rootDomainEntryRequest.DistinguishedName = schemaDN;
+                rootDomainEntryRequest.DistinguishedName = schemaMaster;
                 rootDomainEntryRequest.Scope = SearchScope.Base;
                 rootDomainEntryRequest.Attributes.Add("dNSHostName");
                 rootDomainResponse = (SearchResponse)connection.SendRequest(rootDomainEntryRequest);
