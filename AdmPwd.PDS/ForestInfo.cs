@@ -52,44 +52,44 @@ namespace AdmPwd.PDS
         public static ForestInfo GetForest(string forestDnsName)
         {
             ForestInfo fi = new ForestInfo();
-            string[] rootDomainEntryAttributes = { "rootDomainNamingContext", "configurationNamingContext", "schemaNamingContext", "dnsHostName" };
+            string[] rootDseAttributes = { "rootDomainNamingContext", "configurationNamingContext", "schemaNamingContext", "dnsHostName" };
             using (LdapConnection connection = LdapConn.GetLdapConnection(forestDnsName, ConnectionType.LDAP))
             {
-                SearchRequest rootDomainEntryRequest = new SearchRequest();
-                rootDomainEntryRequest.Attributes.AddRange(rootDomainEntryAttributes);
-                rootDomainEntryRequest.Scope = SearchScope.Base;
+                SearchRequest request = new SearchRequest();
+                request.Attributes.AddRange(rootDseAttributes);
+                request.Scope = SearchScope.Base;
                 // With the extended DN control, DNs come back as "<GUID=..>;<SID=..>;dn", or
                 // "<GUID=..>;dn" when the object has no SID. Index 1 therefore yields the plain DN
                 // for the configuration and schema contexts.
                 ExtendedDNControl edc = new ExtendedDNControl(ExtendedDNFlag.StandardString);
 
-                rootDomainEntryRequest.Controls.Add(edc);
-                SearchResponse rootDomainResponse = (SearchResponse)connection.SendRequest(rootDomainEntryRequest);
+                request.Controls.Add(edc);
+                SearchResponse response = (SearchResponse)connection.SendRequest(request);
 
-                fi.ConfigurationNamingContext = (rootDomainResponse.Entries[0].Attributes["configurationNamingContext"].GetValues(typeof(string))[0] as string).Split(new char[] { ';' })[1];
-                fi.SchemaNamingContext = (rootDomainResponse.Entries[0].Attributes["schemaNamingContext"].GetValues(typeof(string))[0] as string).Split(new char[] { ';' })[1];
+                fi.ConfigurationNamingContext = (response.Entries[0].Attributes["configurationNamingContext"].GetValues(typeof(string))[0] as string).Split(new char[] { ';' })[1];
+                fi.SchemaNamingContext = (response.Entries[0].Attributes["schemaNamingContext"].GetValues(typeof(string))[0] as string).Split(new char[] { ';' })[1];
 
-                string rawRootDomainNamingContext = (rootDomainResponse.Entries[0].Attributes["rootDomainNamingContext"].GetValues(typeof(string))[0] as string);
+                string rawRootDomainNamingContext = (response.Entries[0].Attributes["rootDomainNamingContext"].GetValues(typeof(string))[0] as string);
                 // Only a DN carrying a SID has the plain DN at index 2. Without one,
                 // RootDomainNamingContext stays null, no domain is marked as root, and ForestName
                 // returns null.
                 if (rawRootDomainNamingContext.IndexOf("<SID=", StringComparison.CurrentCultureIgnoreCase) > -1)
                     fi.RootDomainNamingContext = rawRootDomainNamingContext.Split(new char[] { ';' })[2];
 
-                rootDomainEntryRequest = new SearchRequest();
-                rootDomainEntryRequest.DistinguishedName = fi.SchemaNamingContext;
-                rootDomainEntryRequest.Scope = SearchScope.Base;
-                rootDomainEntryRequest.Attributes.Add("fSMORoleOwner");
-                rootDomainResponse = (SearchResponse)connection.SendRequest(rootDomainEntryRequest);
+                request = new SearchRequest();
+                request.DistinguishedName = fi.SchemaNamingContext;
+                request.Scope = SearchScope.Base;
+                request.Attributes.Add("fSMORoleOwner");
+                response = (SearchResponse)connection.SendRequest(request);
                 // The schema's role owner is the NTDS Settings object under the server. Stripping
                 // that prefix leaves the server DN, which holds dNSHostName.
-                string schemaMaster = ((string)rootDomainResponse.Entries[0].Attributes["fSMORoleOwner"].GetValues(typeof(string))[0]).Substring("CN=NTDS Settings,".Length);
-                rootDomainEntryRequest = new SearchRequest();
-                rootDomainEntryRequest.DistinguishedName = schemaMaster;
-                rootDomainEntryRequest.Scope = SearchScope.Base;
-                rootDomainEntryRequest.Attributes.Add("dNSHostName");
-                rootDomainResponse = (SearchResponse)connection.SendRequest(rootDomainEntryRequest);
-                fi.SchemaNamingMaster = rootDomainResponse.Entries[0].Attributes["dNSHostName"].GetValues(typeof(string))[0] as string;
+                string schemaMaster = ((string)response.Entries[0].Attributes["fSMORoleOwner"].GetValues(typeof(string))[0]).Substring("CN=NTDS Settings,".Length);
+                request = new SearchRequest();
+                request.DistinguishedName = schemaMaster;
+                request.Scope = SearchScope.Base;
+                request.Attributes.Add("dNSHostName");
+                response = (SearchResponse)connection.SendRequest(request);
+                fi.SchemaNamingMaster = response.Entries[0].Attributes["dNSHostName"].GetValues(typeof(string))[0] as string;
 
                 if (String.IsNullOrEmpty(forestDnsName))
                     fi.IsCallersLocalForest = true;
@@ -97,13 +97,13 @@ namespace AdmPwd.PDS
                 {
                     using (LdapConnection localConnection = LdapConn.GetLdapConnection(String.Empty, ConnectionType.LDAP))
                     {
-                        rootDomainEntryRequest = new SearchRequest();
-                        rootDomainEntryRequest.Attributes.Add("configurationNamingContext");
-                        rootDomainEntryRequest.Scope = SearchScope.Base;
+                        request = new SearchRequest();
+                        request.Attributes.Add("configurationNamingContext");
+                        request.Scope = SearchScope.Base;
                         edc = new ExtendedDNControl(ExtendedDNFlag.StandardString);
-                        rootDomainEntryRequest.Controls.Add(edc);
-                        rootDomainResponse = (SearchResponse)localConnection.SendRequest(rootDomainEntryRequest);
-                        string localForestConfigurationNamingContext = (rootDomainResponse.Entries[0].Attributes["configurationNamingContext"].GetValues(typeof(string))[0] as string).Split(new char[] { ';' })[1];
+                        request.Controls.Add(edc);
+                        response = (SearchResponse)localConnection.SendRequest(request);
+                        string localForestConfigurationNamingContext = (response.Entries[0].Attributes["configurationNamingContext"].GetValues(typeof(string))[0] as string).Split(new char[] { ';' })[1];
                         // Two forests are the same if their configuration contexts match,
                         // case-insensitively.
                         fi.IsCallersLocalForest = (string.Compare(localForestConfigurationNamingContext, fi.ConfigurationNamingContext, StringComparison.CurrentCultureIgnoreCase) == 0);
@@ -118,8 +118,8 @@ namespace AdmPwd.PDS
                 };
                 query.Attributes.Add("dnsRoot");
                 query.Attributes.Add("nCName");
-                rootDomainResponse = (SearchResponse)connection.SendRequest(query);
-                foreach (SearchResultEntry domainEntry in rootDomainResponse.Entries)
+                response = (SearchResponse)connection.SendRequest(query);
+                foreach (SearchResultEntry domainEntry in response.Entries)
                 {
                     DomainInfo di = new DomainInfo()
                     {
