@@ -172,11 +172,11 @@ namespace AdmPwd.PDS
         {
             if (obj == null)
                 return false;
-            ForestInfo di = obj as ForestInfo;
-            if (di == null)
+            ForestInfo objAsForest = obj as ForestInfo;
+            if (objAsForest == null)
                 return false;
             else
-                return Equals(di);
+                return Equals(objAsForest);
         }
         public override int GetHashCode()
         {
