@@ -700,7 +700,7 @@ namespace AdmPwd.PDS
                     rs.Forest.User = string.Empty;
                     rs.Forest.KeyId = null;
                 }
-                pdsConfigurationManager.ConfigManager.Save();
+                pdsConfigurationManager.ConfigPDS.Save();
                 EVENTLOG_PUBLISHER.EventWrite_EVENT_SET_SUPPFOREST(rq.UpsertForest.ForestName, rs.Forest.User);
             }
             catch (Exception e)

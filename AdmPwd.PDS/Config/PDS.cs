@@ -275,13 +275,12 @@ namespace AdmPwd.PDS.Config
     }
 
     /// <summary>
-    /// Every reader of the settings goes through here to the one PDS object; ConfigManager.Save()
+    /// Every reader of the settings goes through here to the one PDS object; ConfigPDS.Save()
     /// writes it.
     /// </summary>
     public class PDSConfigurationManager
     {
         public static PDSConfigurationManager Instance { get; } = new PDSConfigurationManager();
         public PDS ConfigPDS { get { return PDS.Instance; } }
-        public PDS ConfigManager { get { return PDS.Instance; } }
     }
 }
