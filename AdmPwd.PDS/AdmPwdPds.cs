@@ -676,7 +676,6 @@ namespace AdmPwd.PDS
                 //Store encrypted password
                 if (!string.IsNullOrEmpty(rq.UpsertForest.Password) && !string.IsNullOrEmpty(rq.UpsertForest.User) && rq.UpsertForest.KeyId.HasValue)
                 {
-                    var keyStore = KeyStoreProvider.Instance;
                     uint keyId = rq.UpsertForest.KeyId.Value;
                     var encPassword = keyStore.Encrypt(ref keyId, rq.UpsertForest.Password);
                     pdsConfigurationManager.ConfigPDS.UpsertForest(new SupportedForest
