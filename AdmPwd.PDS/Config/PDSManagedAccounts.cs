@@ -63,8 +63,7 @@ namespace AdmPwd.PDS.Config
         public PDSManagedAccounts()
         {
             PasswordManagementInterval = 600;
-            List<PDSManagedAccountsContainer> cont = new List<PDSManagedAccountsContainer>();
-            Containers = cont.ToArray();
+            Containers = new List<PDSManagedAccountsContainer>().ToArray();
         }
     }
 }
