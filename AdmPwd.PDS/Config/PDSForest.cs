@@ -48,8 +48,8 @@ namespace AdmPwd.PDS.Config
                     // throws here.
                     if (User.Contains('\\'))
                     {
-                        var x = User.Split('\\');
-                        return new NetworkCredential(x[1], pw, x[0]);
+                        var userArray = User.Split('\\');
+                        return new NetworkCredential(userArray[1], pw, userArray[0]);
                     }
                     return new NetworkCredential(User, pw);
                 }
